@@ -1,0 +1,5 @@
+using UnityEngine;
+
+[RequireComponent(typeof(WheelCollider))]
+public class GSWheelAux : GLandingGear
+{}

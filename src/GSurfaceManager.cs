@@ -1,0 +1,5 @@
+using UnityEngine;
+
+[RequireComponent (typeof(Rigidbody))]
+public class GSurfaceManager : GAircraft
+{}

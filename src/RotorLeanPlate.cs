@@ -1,0 +1,95 @@
+using UnityEngine;
+
+public class RotorLeanPlate : MonoBehaviour
+{
+	public GameObject Lever;
+
+	public GameObject Targ;
+
+	public bool haveX;
+
+	public bool haveY;
+
+	public bool haveZ;
+
+	public float Uplimit;
+
+	public float Downlimit;
+
+	private void Update()
+	{
+		if (Uplimit != 0f || Downlimit != 0)
+		{
+			if (haveX == true)
+			{
+				Lever.transform.localEulerAngles = new Vector3(Mathf.Clamp(Lever.transform.localEulerAngles.x, Downlimit, Uplimit), Lever.transform.localEulerAngles.y, Lever.transform.localEulerAngles.z);
+			}
+			if (haveY == true)
+			{
+				Lever.transform.localEulerAngles = new Vector3(Lever.transform.localEulerAngles.x, Mathf.Clamp(Lever.transform.localEulerAngles.y, Downlimit, Uplimit), Lever.transform.localEulerAngles.z);
+			}
+			if (haveZ == true)
+			{
+				Lever.transform.localEulerAngles = new Vector3(Lever.transform.localEulerAngles.x, Lever.transform.localEulerAngles.y, Mathf.Clamp(Lever.transform.localEulerAngles.z, Downlimit, Uplimit));
+			}
+		}
+		this.AxisLookAt(this.Lever.transform, Targ.transform.position, Vector3.forward);
+	}
+
+	private void AxisLookAt(Transform tr_self, Vector3 lookPos, Vector3 directionAxis)
+	{
+		Quaternion rotation = tr_self.rotation;
+		Vector3 from = lookPos - tr_self.position;
+		Vector3 vector = tr_self.rotation * directionAxis;
+		Vector3 axis = Vector3.Cross(vector, from).normalized;
+		float angle = Vector3.Angle(vector, from);
+		tr_self.rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+		if (haveX == true && haveY == true && haveZ == true)
+		{
+			tr_self.localEulerAngles = new Vector3(tr_self.localEulerAngles.x, tr_self.localEulerAngles.y, tr_self.localEulerAngles.z);
+			return;
+		}
+		if (haveX == false && haveY == false && haveZ == false)
+		{
+			tr_self.localEulerAngles = new Vector3(0f, 0f, 0f);
+			return;
+		}
+		if (haveX == false && haveY == true && haveZ == true)
+		{
+			tr_self.localEulerAngles = new Vector3(0f, tr_self.localEulerAngles.y, tr_self.localEulerAngles.z);
+			return;
+		}
+		if (haveX == false && haveY == false && haveZ == true)
+		{
+			tr_self.localEulerAngles = new Vector3(0f, 0f, tr_self.localEulerAngles.z);
+			return;
+		}
+		if (haveX == false && haveY == true && haveZ == false)
+		{
+			tr_self.localEulerAngles = new Vector3(0f, tr_self.localEulerAngles.y, 0f);
+			return;
+		}
+		if (haveX == true && haveY == false && haveZ == false)
+		{
+			if (Uplimit != 0f || Downlimit != 0f)
+			{
+				tr_self.localEulerAngles = new Vector3(Mathf.Clamp(tr_self.localEulerAngles.x, Downlimit, Uplimit), 0f, 0f);
+			}
+			if (Uplimit == 0f && Downlimit == 0f)
+			{
+				tr_self.localEulerAngles = new Vector3(tr_self.localEulerAngles.x, 0f, 0f);
+			}
+			return;
+		}
+		if (haveX == true && haveY == false && haveZ == true)
+		{
+			tr_self.localEulerAngles = new Vector3(tr_self.localEulerAngles.x, 0f, tr_self.localEulerAngles.z);
+			return;
+		}
+		if (haveX == true && haveY == true && haveZ == false)
+		{
+			tr_self.localEulerAngles = new Vector3(tr_self.localEulerAngles.x, tr_self.localEulerAngles.y, 0f);
+			return;
+		}
+	}
+}

@@ -1,0 +1,57 @@
+/*
+ * Burns whatever stays inside a trigger. Each physics step, a damageable component on the collider
+ * or its rigidbody takes fire damage of ThermalDamage. An ignitable component found the same way
+ * is ignited with strength ThermalDamage / 500.
+ */
+using FistVR;
+using UnityEngine;
+
+
+namespace Sellelia
+{
+    public class HeatDamageArea : MonoBehaviour
+    {
+        [Tooltip("Thermal Damage per frame. A Flipzo lighter does 50 damage every tick.")]
+        public float ThermalDamage = 50f;
+
+        public void OnTriggerStay(Collider other)
+        {
+            // The collider is checked first, then its rigidbody, so parts of a compound body still
+            // reach the damageable on the body.
+            IFVRDamageable iFVRDamageable = other.GetComponent<IFVRDamageable>();
+            if (iFVRDamageable == null && other.attachedRigidbody != null)
+            {
+                iFVRDamageable = other.attachedRigidbody.GetComponent<IFVRDamageable>();
+
+            }
+            if (iFVRDamageable != null)
+            {
+                Damage damage = new Damage();
+                damage.Class = Damage.DamageClass.Fire;
+                damage.Dam_Thermal = ThermalDamage;
+                damage.Dam_TotalEnergetic = ThermalDamage;
+                // The hit point is the rigidbody's centre of mass converted to world space through
+                // the collider's transform.
+                damage.point = other.transform.TransformPoint(other.attachedRigidbody.centerOfMass);
+                // hitNormal points from this area toward the object, and strikeDir points the
+                // opposite way.
+                damage.hitNormal = (other.transform.TransformPoint(other.attachedRigidbody.centerOfMass) - transform.position).normalized;
+                damage.strikeDir = (transform.position - other.transform.TransformPoint(other.attachedRigidbody.centerOfMass)).normalized;
+                iFVRDamageable.Damage(damage);
+            }
+
+            FVRIgnitable fvrIgnitable = other.GetComponent<FVRIgnitable>();
+            if(fvrIgnitable == null && other.attachedRigidbody != null)
+            {
+                fvrIgnitable = other.attachedRigidbody.GetComponent<FVRIgnitable>();
+            }
+
+            if (fvrIgnitable != null)
+            {
+                // With the default 50 damage, the ignite strength is 50 / 500 = 0.1.
+                FXM.Ignite(fvrIgnitable, ThermalDamage / 500f);
+            }
+
+        }
+    }
+}

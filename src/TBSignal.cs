@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TBSignal : MonoBehaviour
+{
+
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}
