@@ -1,5 +1,7 @@
-// The host's part for the tests: a fresh scene for each test and short ways to build objects.
+// The host's part for the tests: a fresh scene for each test and short ways to build objects,
+// wire a component's fields as a prefab would, and stand the player in the scene.
 using System;
+using System.Reflection;
 using FistVR;
 using UnityEngine;
 using Xunit;
@@ -27,9 +29,9 @@ public abstract class Scene
 	}
 
 	/// Adds a component to an inactive object, lets the prefab settings be made, then wakes it.
-	protected static T Add<T>(Action<T> setup = null, string name = null) where T : Component
+	protected static T Add<T>(Action<T> setup = null, GameObject on = null) where T : Component
 	{
-		var g = new GameObject(name ?? typeof(T).Name);
+		var g = on ?? new GameObject(typeof(T).Name);
 		g.SetActive(false);
 		T c = g.AddComponent<T>();
 		setup?.Invoke(c);
@@ -37,9 +39,73 @@ public abstract class Scene
 		return c;
 	}
 
+	/// As Add, first giving every empty public field of an engine or game type a new object of
+	/// its own (a flipper with its Flipsight child), as a wired prefab has.
+	protected static T Wire<T>(Action<T> setup = null) where T : Component => Add<T>(c =>
+	{
+		foreach (FieldInfo f in typeof(T).GetFields())
+			if (f.GetValue(c) is null) f.SetValue(c, Make(f.FieldType, f.Name));
+		setup?.Invoke(c);
+	});
+
+	static object Make(Type t, string name)
+	{
+		if (t == typeof(GameObject)) return Obj(name);
+		if (t == typeof(Transform)) return Obj(name).transform;
+		if (t == typeof(Material) || t == typeof(Texture)) return Activator.CreateInstance(t);
+		if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract || t.Assembly != typeof(GameObject).Assembly
+			|| t == typeof(FVRViveHand) || t == typeof(MonoBehaviour) || t == typeof(Behaviour)) return null;
+		var g = Obj(name);
+		Component c = g.AddComponent(t);
+		if (c is AR15HandleSightFlipper f) f.Flipsight = Obj("Flipsight", g).transform;
+		return c;
+	}
+
+	/// The player: body with head, neck and torso; the movement manager with two hands.
+	protected static FVRMovementManager Player()
+	{
+		var rig = Obj("rig");
+		var mm = rig.AddComponent<FVRMovementManager>();
+		mm.Head = Obj("head", rig, 0f).transform;
+		mm.LeftHand = Obj("left", rig);
+		mm.RightHand = Obj("right", rig);
+		var left = mm.LeftHand.AddComponent<FVRViveHand>();
+		var right = mm.RightHand.AddComponent<FVRViveHand>();
+		right.IsThisTheRightHand = true;
+		left.OtherHand = right;
+		right.OtherHand = left;
+		foreach (var h in new[] { left, right }) { h.MovementManager = mm; h.Head = mm.Head; }
+		mm.Hands = new[] { left, right };
+		var body = Obj("body").AddComponent<FVRPlayerBody>();
+		body.Head = mm.Head;
+		body.Neck = Obj("neck", body.gameObject).transform;
+		body.Torso = body.TorsoTransform = Obj("torso", body.gameObject).transform;
+		body.HealthBar = Obj("healthbar");
+		GM.CurrentPlayerBody = body;
+		GM.CurrentSceneSettings = Obj("settings").AddComponent<FVRSceneSettings>();
+		return GM.CurrentMovementManager = mm;
+	}
+
+	/// A project component that only holds state here: on its own object, switched off.
+	protected static T Idle<T>() where T : Behaviour
+	{
+		var c = Obj(typeof(T).Name).AddComponent<T>();
+		c.enabled = false;
+		return c;
+	}
+
+	protected static T Prefab<T>(string id, out FVRObject item) where T : Component
+	{
+		var p = EngineLoop.Prefab(id);
+		T c = p.AddComponent<T>();
+		item = IM.Register(id, p);
+		return c;
+	}
+
 	protected static void Frames(int n = 1) => EngineLoop.Frame(n);
 
+	protected static void Turn(Component c, float x, float y = 0f, float z = 0f) => c.transform.localEulerAngles = new Vector3(x, y, z);
 	protected static void Turn(GameObject g, float x, float y = 0f, float z = 0f) => g.transform.localEulerAngles = new Vector3(x, y, z);
 
-	protected static float X(GameObject g) => g.transform.localEulerAngles.x;
+	protected static void Hold(FVRInteractiveObject o, FVRViveHand hand) => o.BeginInteraction(hand);
 }
