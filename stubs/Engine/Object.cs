@@ -81,6 +81,8 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
 		{
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (!components.Any(x => r.type.IsInstanceOfType(x))) AddComponent(r.type);
 			var c = (Component)Activator.CreateInstance(type);
 			c.owner = this;
 			components.Add(c);
