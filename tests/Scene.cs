@@ -44,7 +44,7 @@ public abstract class Scene
 	protected static T Wire<T>(Action<T> setup = null) where T : Component => Add<T>(c =>
 	{
 		foreach (FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(c) is null) f.SetValue(c, Make(f.FieldType, f.Name));
+			if (f.GetValue(c) is null && !f.IsNotSerialized) f.SetValue(c, Make(f.FieldType, f.Name));
 		setup?.Invoke(c);
 	});
 
@@ -92,6 +92,26 @@ public abstract class Scene
 		var c = Obj(typeof(T).Name).AddComponent<T>();
 		c.enabled = false;
 		return c;
+	}
+
+	/// A Sosig with four links (the second named "Sosig_Torso"), each a small kinematic body.
+	protected static Sosig Soldier(Vector3 at, int layer = 0, int iff = 1)
+	{
+		var s = Obj("sosig").AddComponent<Sosig>();
+		s.E = s.gameObject.AddComponent<AIEntity>();
+		s.E.IFFCode = iff;
+		s.Agent = s.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
+		for (int i = 0; i < 4; i++)
+		{
+			var l = Obj(i == 1 ? "Sosig_Torso" : "link" + i, s.gameObject).AddComponent<SosigLink>();
+			l.transform.position = at + new Vector3(0f, 0.3f * i, 0f);
+			l.gameObject.layer = layer;
+			l.S = s;
+			l.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+			l.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
+			s.Links.Add(l);
+		}
+		return s;
 	}
 
 	protected static T Prefab<T>(string id, out FVRObject item) where T : Component

@@ -260,9 +260,9 @@ namespace PrineRen
                     {
                         if (nextFireTime <= Time.time)
                         {
-                            // The left branch runs when only L is set and the right branch when
-                            // only R is set. Each branch fires its barrel, swaps the pair, and
-                            // clears fire and lockon.
+                            // The left branch runs when only L is set, else the right branch when
+                            // only R is set, so one launch fires one barrel. Each branch fires its
+                            // barrel, swaps the pair, and clears fire and lockon.
                             if (L && !R)
                             {
                                 drL.FireBarrel(0);
@@ -271,7 +271,7 @@ namespace PrineRen
                                 fire = false;
                                 lockon = false;
                             }
-                            if (!L && R)
+                            else if (!L && R)
                             {
                                 drR.FireBarrel(0);
                                 L = true;
@@ -321,7 +321,8 @@ namespace PrineRen
                         else if (lockon)
                         {
                             // rogervoice is raised while locked. Both replies are turned back to 0
-                            // when a barrel actually fires.
+                            // when a barrel actually fires; as above, the else lets one launch
+                            // fire only one barrel.
                             rogervoice.transform.localEulerAngles = new Vector3(90, 0, 0);
                             if (fire)
                             {
@@ -337,7 +338,7 @@ namespace PrineRen
                                         fire = false;
                                         lockon = false;
                                     }
-                                    if (!L && R)
+                                    else if (!L && R)
                                     {
                                         nocandovoice.transform.localEulerAngles = new Vector3(0, 0, 0);
                                         rogervoice.transform.localEulerAngles = new Vector3(0, 0, 0);

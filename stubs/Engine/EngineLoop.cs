@@ -73,8 +73,12 @@ namespace UnityEngine
 				}
 			}
 			foreach (var mb in Running()) Call(mb, "LateUpdate", null);
-			foreach (var d in doomed.ToArray())
-				if (Time.time + 1e-4f >= d.at) { doomed.Remove(d); Kill(d.obj); }
+			for (int i = doomed.FindIndex(d => Time.time + 1e-4f >= d.at); i >= 0; i = doomed.FindIndex(d => Time.time + 1e-4f >= d.at))
+			{
+				Object obj = doomed[i].obj;
+				doomed.RemoveAt(i);
+				Kill(obj);
+			}
 		}
 
 		internal static IEnumerable<GameObject> Live() => scene.Where(g => !g.destroyed).ToArray();
