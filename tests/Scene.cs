@@ -18,6 +18,9 @@ public abstract class Scene
 		GM.CurrentPlayerBody = null;
 		GM.CurrentMovementManager = null;
 		GM.CurrentSceneSettings = null;
+		PrineRen.AircraftSeat.currentSeat.Clear();
+		PrineRen.SpaceJetPack.currentSeat.Clear();
+		((System.Collections.IDictionary)typeof(PrineRen.OnlyOne).GetField("registry", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 	}
 
 	protected static GameObject Obj(string name = "obj", GameObject parent = null, float x = 0f, float y = 0f, float z = 0f)
@@ -98,6 +101,7 @@ public abstract class Scene
 	protected static Sosig Soldier(Vector3 at, int layer = 0, int iff = 1)
 	{
 		var s = Obj("sosig").AddComponent<Sosig>();
+		s.transform.position = at;
 		s.E = s.gameObject.AddComponent<AIEntity>();
 		s.E.IFFCode = iff;
 		s.Agent = s.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
