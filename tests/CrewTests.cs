@@ -251,6 +251,7 @@ public class CrewTests : Scene
 		Assert.True(c.isUnloading);
 		AssertUnloaded(friend, c.fakeSosig[0], new Vector3(0f, 0f, 1f));
 		Assert.Equal(Sosig.SosigOrder.Release, friend.CurrentOrder);
+		Assert.Equal(c.enterPoint.position, friend.Agent.destination);
 		Turn(c.hingeToggle, 10f);
 		Frames(160);
 		Assert.False(c.isUnloading);
@@ -384,9 +385,9 @@ public class CrewTests : Scene
 		var gun = Obj("gun").AddComponent<FVRFireArm>();
 		gun.transform.position = new Vector3(0f, 0f, 2f);
 		gun.UsesMagazines = true;
-		gun.MagazineType = FireArmMagazineType.m556_NATO_STANAG;
+		gun.MagazineType = MagazineKind.Rifle;
 		var mag = Obj("mag").AddComponent<FVRFireArmMagazine>();
-		mag.MagazineType = FireArmMagazineType.m9_19_Glock;
+		mag.MagazineType = MagazineKind.Pistol;
 		Prefab<Transform>("STANAG", out mag.ObjectWrapper);
 		c.gunslot.CurObject = gun;
 		c.magslot.CurObject = mag;

@@ -79,13 +79,13 @@ public abstract class Scene
 		right.OtherHand = left;
 		foreach (var h in new[] { left, right }) { h.MovementManager = mm; h.Head = mm.Head; }
 		mm.Hands = new[] { left, right };
-		var body = Obj("body").AddComponent<FVRPlayerBody>();
+		var body = Obj("body").AddComponent<PlayerBody>();
 		body.Head = mm.Head;
 		body.Neck = Obj("neck", body.gameObject).transform;
 		body.Torso = body.TorsoTransform = Obj("torso", body.gameObject).transform;
 		body.HealthBar = Obj("healthbar");
 		GM.CurrentPlayerBody = body;
-		GM.CurrentSceneSettings = Obj("settings").AddComponent<FVRSceneSettings>();
+		GM.CurrentSceneSettings = Obj("settings").AddComponent<SceneSettings>();
 		return GM.CurrentMovementManager = mm;
 	}
 
@@ -102,7 +102,7 @@ public abstract class Scene
 	{
 		var s = Obj("sosig").AddComponent<Sosig>();
 		s.transform.position = at;
-		s.E = s.gameObject.AddComponent<AIEntity>();
+		s.E = s.gameObject.AddComponent<SosigEntity>();
 		s.E.IFFCode = iff;
 		s.Agent = s.gameObject.AddComponent<UnityEngine.AI.NavMeshAgent>();
 		for (int i = 0; i < 4; i++)

@@ -79,6 +79,7 @@ public class WeaponTests : Scene
 		c.Mtrigger1.m_isLargeAperture = false;
 		Frames();
 		Assert.True(c.reticle.activeSelf && c.LR.enabled);
+		Assert.Equal(c.Mark1.transform.localPosition, c.LR.GetPosition(1));
 		Assert.Equal(c.enemy1.transform.position, c.mark.transform.position);
 		c.MissileTrig.m_isLargeAperture = false;
 		Frames();
@@ -401,13 +402,13 @@ public class WeaponTests : Scene
 	public void BombReleaseDetachesOnceThenExplodesOnAHardHitWithSafetyOff()
 	{
 		var trigger = Obj("BomberTrigger");
-		var c = Wire<BombRelease>(s => s.bomb.curMount = s.bomb.transform.parent = Obj("pylon").transform);
+		var c = Wire<BombRelease>(s => s.bomb.Mount = s.bomb.transform.parent = Obj("pylon").transform);
 		c.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = new Vector3(0f, 0f, 10f) });
 		Frames();
 		Assert.True(c != null);
 		Turn(trigger, 50f);
 		Frames(2);
-		Assert.Null(c.bomb.curMount);
+		Assert.Null(c.bomb.Mount);
 		Assert.Null(c.bomb.transform.parent);
 		c.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = new Vector3(0f, 0f, 10f) });
 		Frames();

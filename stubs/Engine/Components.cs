@@ -15,13 +15,13 @@ namespace UnityEngine
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody;
-		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
+		public float breakForce = Mathf.Infinity;
 		public Vector3 currentForce;
 	}
 	public class HingeJoint : Joint
 	{
 		public JointLimits limits;
-		public bool useLimits, useSpring;
+		public bool useSpring;
 	}
 	public class FixedJoint : Joint { }
 	public class SpringJoint : Joint { }
@@ -32,15 +32,12 @@ namespace UnityEngine
 
 	public class ConstantForce : Behaviour
 	{
-		public Vector3 force, relativeForce, torque, relativeTorque;
+		public Vector3 relativeForce, relativeTorque;
 	}
 
-	public class AudioClip : Object { }
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f, pitch = 1f;
-		public AudioClip clip;
-		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
@@ -64,12 +61,9 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material;
 	}
-	public class MeshRenderer : Renderer { }
 	public class LineRenderer : Renderer
 	{
-		public int positionCount = 2;
 		readonly Dictionary<int, Vector3> points = new Dictionary<int, Vector3>();
 		public void SetPosition(int index, Vector3 position) => points[index] = position;
 		public Vector3 GetPosition(int index) => points.TryGetValue(index, out Vector3 p) ? p : Vector3.zero;

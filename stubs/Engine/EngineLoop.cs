@@ -14,14 +14,11 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime => 0.02f;
 		public static float fixedDeltaTime => 0.02f;
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.WriteLine(message);
-		public static void LogError(object message) => Console.Error.WriteLine(message);
 		public static void LogException(Exception e) => Console.Error.WriteLine(e);
 	}
 
@@ -37,7 +34,6 @@ namespace UnityEngine
 			scene.Clear();
 			doomed.Clear();
 			Time.time = 0f;
-			Time.frameCount = 0;
 			Physics.ignoredLayers.Clear();
 			Windows.Speech.KeywordRecognizer.live.Clear();
 		}
@@ -55,7 +51,6 @@ namespace UnityEngine
 		static void OneFrame()
 		{
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			foreach (var mb in Running()) if (!mb.started && mb.awoken) { mb.started = true; Call(mb, "Start", null); }
 			foreach (var mb in Running()) Call(mb, "FixedUpdate", null);
 			foreach (var rb in Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToArray()) rb.Step(Time.fixedDeltaTime);
@@ -68,7 +63,7 @@ namespace UnityEngine
 				{
 					var (method, at, rate) = mb.invokes[k];
 					if (Time.time + 1e-4f < at) continue;
-					if (rate < 0f) mb.invokes.RemoveAt(k--); else mb.invokes[k] = (method, at + rate, rate);
+					mb.invokes[k] = (method, at + rate, rate);
 					Call(mb, method, null);
 				}
 			}

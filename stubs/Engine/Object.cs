@@ -29,7 +29,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if (!(obj is null)) EngineLoop.ScheduleDestroy(obj, Time.time + t); }
 
-		public static T Instantiate<T>(T original) where T : Object => Clone.Of(original, null, null, null, false);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone.Of(original, null, null, parent, false);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone.Of(original, position, rotation, null, true);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Clone.Of(original, position, rotation, parent, true);
@@ -37,8 +36,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object =>
 			EngineLoop.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class GameObject : Object
 	{
@@ -48,7 +45,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -75,8 +71,6 @@ namespace UnityEngine
 			if (!was && activeInHierarchy) EngineLoop.Activate(this);
 			else if (was && !activeInHierarchy) EngineLoop.Deactivate(this);
 		}
-
-		public bool CompareTag(string t) => tag == t;
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
@@ -106,8 +100,7 @@ namespace UnityEngine
 			return default;
 		}
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null);
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (var c in components.ToArray())
 				if (c is MonoBehaviour mb && !c.destroyed) EngineLoop.Call(mb, methodName, value);
@@ -126,7 +119,6 @@ namespace UnityEngine
 		public Transform transform => owner?.transform;
 		internal override string NameOf() => owner?.name;
 		public string tag { get => owner.tag; set => owner.tag = value; }
-		public bool CompareTag(string t) => owner.CompareTag(t);
 		public T GetComponent<T>() => owner.GetComponent<T>();
 		public T[] GetComponents<T>() => owner.GetComponents<T>();
 		public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
@@ -150,7 +142,6 @@ namespace UnityEngine
 					EngineLoop.Call(mb, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
-		public bool isActiveAndEnabled => enabled && owner != null && owner.activeInHierarchy;
 	}
 
 	public class YieldInstruction { }
@@ -180,11 +171,6 @@ namespace UnityEngine
 			EngineLoop.Advance(this, co);
 			return co;
 		}
-		public void StopCoroutine(Coroutine co) { if (co != null) co.done = true; }
-		public void StopAllCoroutines() { foreach (var co in coroutines) co.done = true; }
-		public void Invoke(string methodName, float time) => invokes.Add((methodName, Time.time + time, -1f));
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add((methodName, Time.time + time, repeatRate));
-		public void CancelInvoke() => invokes.Clear();
-		public static void print(object message) => Debug.Log(message);
 	}
 }

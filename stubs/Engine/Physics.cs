@@ -144,7 +144,7 @@ namespace UnityEngine
 
 	public class WheelCollider : Collider
 	{
-		public float steerAngle, motorTorque, brakeTorque;
+		public float steerAngle, motorTorque;
 	}
 
 	public static class Physics

@@ -7,16 +7,13 @@ using System.Linq;
 
 namespace UnityEngine.Windows.Speech
 {
-	public enum ConfidenceLevel { High, Medium, Low, Rejected }
-
 	public struct PhraseRecognizedEventArgs
 	{
 		public readonly string text;
-		public readonly ConfidenceLevel confidence;
-		public PhraseRecognizedEventArgs(string text, ConfidenceLevel confidence) { this.text = text; this.confidence = confidence; }
+		public PhraseRecognizedEventArgs(string text) { this.text = text; }
 	}
 
-	public class KeywordRecognizer : IDisposable
+	public class KeywordRecognizer
 	{
 		public delegate void PhraseRecognizedDelegate(PhraseRecognizedEventArgs args);
 		public event PhraseRecognizedDelegate OnPhraseRecognized;
@@ -25,8 +22,7 @@ namespace UnityEngine.Windows.Speech
 		public IEnumerable<string> Keywords { get; }
 		public bool IsRunning { get; private set; }
 
-		public KeywordRecognizer(string[] keywords) : this(keywords, ConfidenceLevel.Medium) { }
-		public KeywordRecognizer(string[] keywords, ConfidenceLevel minimumConfidence)
+		public KeywordRecognizer(string[] keywords)
 		{
 			Keywords = keywords.ToArray();
 			live.Add(this);
@@ -34,13 +30,12 @@ namespace UnityEngine.Windows.Speech
 
 		public void Start() => IsRunning = true;
 		public void Stop() => IsRunning = false;
-		public void Dispose() { IsRunning = false; live.Remove(this); }
 
 		/// The host's part speaks: each running recognizer that has the phrase as a keyword hears it.
 		public static void Say(string phrase)
 		{
 			foreach (var r in live.ToArray())
-				if (r.IsRunning && r.Keywords.Contains(phrase)) r.OnPhraseRecognized?.Invoke(new PhraseRecognizedEventArgs(phrase, ConfidenceLevel.High));
+				if (r.IsRunning && r.Keywords.Contains(phrase)) r.OnPhraseRecognized?.Invoke(new PhraseRecognizedEventArgs(phrase));
 		}
 	}
 }

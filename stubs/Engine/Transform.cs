@@ -1,14 +1,11 @@
 // Stand-in for the game engine's Transform: a hierarchy with local and world position, rotation,
 // Euler angles (read back as set, in 0..360, until the rotation is changed otherwise) and scale.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Vector3 lp, ls = Vector3.one;
 		Quaternion lr = Quaternion.identity;
@@ -50,14 +47,12 @@ namespace UnityEngine
 		public Vector3 lossyScale => _parent is null ? ls : Vector3.Scale(_parent.lossyScale, ls);
 
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 right => rotation * Vector3.right;
 
 		public Transform parent { get => _parent; set => SetParent(value, true); }
-		public Transform root => _parent is null ? this : _parent.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -94,38 +89,12 @@ namespace UnityEngine
 			return new Vector3(q.x / ls.x, q.y / ls.y, q.z / ls.z);
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 		public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
 
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			if (worldPosition != position) rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
-		}
-
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-		public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion e = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) localRotation = lr * e;
-			else rotation = e * rotation;
-		}
-
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-				if (next is null) return null;
-				t = next;
-			}
-			return t;
-		}
+		/// Turns about the local axes by the Euler angles given.
+		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+		public void Rotate(Vector3 eulers) => localRotation = lr * Quaternion.Euler(eulers);
 
 		internal IEnumerable<Transform> SelfAndDescendants()
 		{

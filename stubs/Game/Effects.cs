@@ -7,7 +7,7 @@ namespace FistVR
 {
 	public class Damage
 	{
-		public enum DamageClass { Abstract, Projectile, Melee, Explosive, Fire }
+		public enum DamageClass { None, Projectile, Melee, Fire }
 		public DamageClass Class;
 		public float Dam_Blunt, Dam_Thermal, Dam_TotalEnergetic;
 		public Vector3 point, hitNormal, strikeDir;

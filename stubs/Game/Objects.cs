@@ -47,12 +47,12 @@ namespace FistVR
 		public Transform PoseOverride;
 	}
 
-	public enum FireArmMagazineType { mNone, m556_NATO_STANAG, m9_19_Glock, mTypeOther }
+	public enum MagazineKind { None, Rifle, Pistol }
 
 	public class FVRFireArm : FVRPhysicalObject
 	{
 		public bool UsesMagazines;
-		public FireArmMagazineType MagazineType;
+		public MagazineKind MagazineType;
 		public FVRFireArmMagazine Magazine;
 		/// Shots fired, counted by Fire and friends.
 		public int ShotsFired;
@@ -60,7 +60,7 @@ namespace FistVR
 
 	public class FVRFireArmMagazine : FVRPhysicalObject
 	{
-		public FireArmMagazineType MagazineType;
+		public MagazineKind MagazineType;
 		public int m_numRounds;
 	}
 
@@ -71,10 +71,10 @@ namespace FistVR
 
 	public class FVRFireArmAttachment : FVRPhysicalObject
 	{
-		public Transform curMount;
+		public Transform Mount;
 		public void DetachFromMount()
 		{
-			curMount = null;
+			Mount = null;
 			transform.SetParent(null);
 		}
 	}

@@ -6,10 +6,10 @@ namespace FistVR
 {
 	public static class GM
 	{
-		public static FVRPlayerBody CurrentPlayerBody;
+		public static PlayerBody CurrentPlayerBody;
 		public static FVRMovementManager CurrentMovementManager;
 		public static GameOptions Options = new GameOptions();
-		public static FVRSceneSettings CurrentSceneSettings;
+		public static SceneSettings CurrentSceneSettings;
 		public static bool IsDead() => CurrentPlayerBody != null && CurrentPlayerBody.GetPlayerHealth() <= 0f;
 	}
 
@@ -22,13 +22,13 @@ namespace FistVR
 
 	public class SimulationOptions
 	{
-		public enum GravityMode { Realistic, Playful, OnTheMoon, None }
+		public enum GravityMode { Realistic, None }
 		public GravityMode PlayerGravityMode;
 	}
 
 	public class MovementOptions
 	{
-		public enum AXButtonSnapTurnMode { Snapturn, Smoothturn, Off }
+		public enum AXButtonSnapTurnMode { Snapturn, Off }
 		public FVRMovementManager.MovementMode CurrentMovementMode;
 		public AXButtonSnapTurnMode AXButtonSnapTurnState;
 	}
@@ -39,13 +39,13 @@ namespace FistVR
 		public CoreControlMode CCM;
 	}
 
-	public class FVRSceneSettings : MonoBehaviour
+	public class SceneSettings : MonoBehaviour
 	{
 		public float CatchHeight = -100f;
 		public bool DoesUseHealthBar, AreQuickbeltSlotsEnabled = true;
 	}
 
-	public class FVRPlayerBody : MonoBehaviour
+	public class PlayerBody : MonoBehaviour
 	{
 		public Transform Head, Neck, Torso, TorsoTransform;
 		public GameObject HealthBar;
@@ -56,7 +56,7 @@ namespace FistVR
 
 	public class FVRMovementManager : MonoBehaviour
 	{
-		public enum MovementMode { Teleport, Dash, SlideToTarget, Armswinger, SingleTwoAxis, TwinStick }
+		public enum MovementMode { Teleport, SingleTwoAxis }
 		public FVRViveHand[] Hands = new FVRViveHand[2];
 		public Transform Head;
 		public GameObject LeftHand, RightHand;
@@ -69,8 +69,7 @@ namespace FistVR
 			transform.eulerAngles = new Vector3(0f, eulers.y, 0f);
 		}
 
-		public bool IsSmoothLoco() =>
-			GM.Options.MovementOptions.CurrentMovementMode == MovementMode.SingleTwoAxis || GM.Options.MovementOptions.CurrentMovementMode == MovementMode.TwinStick;
+		public bool IsSmoothLoco() => GM.Options.MovementOptions.CurrentMovementMode == MovementMode.SingleTwoAxis;
 
 		public void Blast(Vector3 direction, float magnitude, bool clearVelocity)
 		{
@@ -79,7 +78,7 @@ namespace FistVR
 		}
 	}
 
-	public class HandInput
+	public class ControllerInput
 	{
 		public bool TriggerPressed, BYButtonPressed, AXButtonPressed;
 		public float TriggerFloat;
@@ -88,7 +87,7 @@ namespace FistVR
 
 	public class FVRViveHand : MonoBehaviour
 	{
-		public HandInput Input = new HandInput();
+		public ControllerInput Input = new ControllerInput();
 		public FVRMovementManager MovementManager;
 		public Transform Head;
 		public FVRViveHand OtherHand;

@@ -6,7 +6,7 @@ using UnityEngine.AI;
 
 namespace FistVR
 {
-	public class AIEntity : MonoBehaviour
+	public class SosigEntity : MonoBehaviour
 	{
 		public int IFFCode;
 	}
@@ -32,12 +32,12 @@ namespace FistVR
 	public class Sosig : MonoBehaviour
 	{
 		public enum SosigBodyState { InControl, Alive, Dead }
-		public enum SosigOrder { Disabled, GuardPoint, Wander, Release }
-		public enum SosigMoveSpeed { Still, Walking, Running }
+		public enum SosigOrder { None, GuardPoint, Wander, Release }
+		public enum SosigMoveSpeed { None, Running }
 
 		public List<SosigLink> Links = new List<SosigLink>();
 		public SosigBodyState BodyState = SosigBodyState.InControl;
-		public AIEntity E;
+		public SosigEntity E;
 		public NavMeshAgent Agent;
 		public SosigHand Hand_Primary = new SosigHand(), Hand_Secondary = new SosigHand();
 		public SosigInventory Inventory = new SosigInventory();
