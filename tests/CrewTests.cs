@@ -181,8 +181,13 @@ public class CrewTests : Scene
 		Assert.Equal(new Vector3(1f, 0f, 0f), along.targ.transform.position);
 	}
 
-	static T Carrier<T>(Sosig friend) where T : MonoBehaviour
+	/// A carrier with one seat, its door open, and a friendly Sosig (with a rifle) and an enemy
+	/// walked into it.
+	static T Carrier<T>(out Sosig friend) where T : MonoBehaviour
 	{
+		Player();
+		GM.CurrentPlayerBody.m_playerIFF = 1;
+		friend = Soldier(Vector3.zero);
 		var c = Wire<T>(s =>
 		{
 			var t = typeof(T);
@@ -221,10 +226,7 @@ public class CrewTests : Scene
 	[Fact]
 	public void SosigCarrierStowsFriendsAndUnloadsThem()
 	{
-		Player();
-		GM.CurrentPlayerBody.m_playerIFF = 1;
-		var friend = Soldier(Vector3.zero);
-		var c = Carrier<SosigCarrier>(friend);
+		var c = Carrier<SosigCarrier>(out Sosig friend);
 		Assert.Single(c.torso);
 		Frames();
 		AssertStowed(friend, c.fakeSosig[0], c.rigid);
@@ -238,10 +240,7 @@ public class CrewTests : Scene
 	[Fact]
 	public void SosigCarrierV2UnloadsAtTheDoorInACoroutine()
 	{
-		Player();
-		GM.CurrentPlayerBody.m_playerIFF = 1;
-		var friend = Soldier(Vector3.zero);
-		var c = Carrier<SosigCarrierV2>(friend);
+		var c = Carrier<SosigCarrierV2>(out Sosig friend);
 		Frames();
 		AssertStowed(friend, c.fakeSosig[0], c.rigid);
 		Assert.True(friend.Agent.isStopped);
@@ -260,10 +259,7 @@ public class CrewTests : Scene
 	[Fact]
 	public void SosigCarrierV3UnloadsOnARepeatingInvoke()
 	{
-		Player();
-		GM.CurrentPlayerBody.m_playerIFF = 1;
-		var friend = Soldier(Vector3.zero);
-		var c = Carrier<SosigCarrierV3>(friend);
+		var c = Carrier<SosigCarrierV3>(out Sosig friend);
 		Frames();
 		AssertStowed(friend, c.fakeSosig[0], c.rigid);
 		Turn(c.hingeToggle, 60f);

@@ -1,7 +1,6 @@
 // Stand-in for the engine's keyword recognizer (there is no speech device here): it keeps its
 // keywords, Start/Stop, and the host's part can Say a phrase, which raises OnPhraseRecognized
 // only for one of its keywords while it runs.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,6 +1,5 @@
 // Stand-in for the game engine's Transform: a hierarchy with local and world position, rotation,
 // Euler angles (read back as set, in 0..360, until the rotation is changed otherwise) and scale.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
