@@ -47,7 +47,7 @@ public abstract class Scene
 	protected static T Wire<T>(Action<T> setup = null) where T : Component => Add<T>(c =>
 	{
 		foreach (FieldInfo f in typeof(T).GetFields())
-			if (f.GetValue(c) is null && !f.IsNotSerialized) f.SetValue(c, Make(f.FieldType, f.Name));
+			if (f.GetValue(c) is null && !f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(c, Make(f.FieldType, f.Name));
 		setup?.Invoke(c);
 	});
 
