@@ -11,5 +11,3 @@ namespace MonoMod { }
 namespace Valve.VR { }
 namespace Valve.VR.InteractionSystem { }
 namespace Valve.Newtonsoft.Json { }
-namespace UnityEngine.UI { }
-namespace UnityEngine.Scripting { }
