@@ -55,6 +55,20 @@ public class CockpitTests : Scene
 	}
 
 	[Fact]
+	public void Coldstart2SimplifiedStartsOnThreeSwitchesAndLocksOutWithoutBattery()
+	{
+		var c = Wire<coldstart2>(s => { s.IsSimplified = true; s.tb = Idle<tailbreak>(); });
+		foreach (var f in new[] { c.Batt1, c.Rect1, c.Gen1, c.Engine, c.EngineLever }) f.m_isLargeAperture = false;
+		Frames(10);
+		Assert.True(c.APUStart.isPlaying && c.isOn);
+		Assert.True(c.ROT.angularVelocity.y > 0f);
+		Assert.Equal(c.ROT.angularVelocity.y, c.RotLeanPlate2.angularVelocity.y);
+		c.Batt1.m_isLargeAperture = true;
+		Frames();
+		Assert.True(c.APULock && c.Engine.m_isLargeAperture);
+	}
+
+	[Fact]
 	public void Coldstart3StartsTheApuOnceAndSpoolsTheRotor()
 	{
 		var c = Wire<coldstart3>();

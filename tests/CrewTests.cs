@@ -307,6 +307,23 @@ public class CrewTests : Scene
 	}
 
 	[Fact]
+	public void FpvHeadsetLocksToTheHeadUntilHeldWithTheLeverUp()
+	{
+		var mm = Player();
+		var c = Wire<FPVDroneHMD>();
+		mm.Head.position = new Vector3(0f, 1.6f, 0f);
+		c.Main.transform.position = new Vector3(0f, 1.65f, 0f);
+		Frames();
+		Assert.True(c.locked && c.rigid.isKinematic);
+		Assert.Equal(mm.Head.position, c.Main.transform.position);
+		Assert.False(c.screen.activeSelf);
+		Hold(c.Main, mm.Hands[1]);
+		Turn(c.levertohold, 60f);
+		Frames();
+		Assert.False(c.locked || c.rigid.isKinematic);
+	}
+
+	[Fact]
 	public void FpvDroneExplodesWhenItsJointBreaksOrWhenShot()
 	{
 		var drone = Drone();
