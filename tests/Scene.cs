@@ -32,9 +32,9 @@ public abstract class Scene
 	}
 
 	/// Adds a component to an inactive object, lets the prefab settings be made, then wakes it.
-	protected static T Add<T>(Action<T> setup = null, GameObject on = null) where T : Component
+	protected static T Add<T>(Action<T> setup = null) where T : Component
 	{
-		var g = on ?? new GameObject(typeof(T).Name);
+		var g = new GameObject(typeof(T).Name);
 		g.SetActive(false);
 		T c = g.AddComponent<T>();
 		setup?.Invoke(c);
@@ -69,7 +69,7 @@ public abstract class Scene
 	{
 		var rig = Obj("rig");
 		var mm = rig.AddComponent<FVRMovementManager>();
-		mm.Head = Obj("head", rig, 0f).transform;
+		mm.Head = Obj("head", rig).transform;
 		mm.LeftHand = Obj("left", rig);
 		mm.RightHand = Obj("right", rig);
 		var left = mm.LeftHand.AddComponent<FVRViveHand>();
