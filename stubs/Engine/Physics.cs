@@ -27,15 +27,11 @@ namespace UnityEngine
 	{
 		public Vector3 point, normal;
 		public float distance;
-		public Collider collider;
-		public Transform transform => collider?.transform;
 	}
 
 	public class Collision
 	{
 		public Vector3 relativeVelocity;
-		public Collider collider;
-		public GameObject gameObject => collider?.gameObject;
 	}
 
 	public class Rigidbody : Component
@@ -176,7 +172,7 @@ namespace UnityEngine
 				{
 					best = d;
 					found = true;
-					hitInfo = new RaycastHit { point = origin + dir * d, normal = n, distance = d, collider = c };
+					hitInfo = new RaycastHit { point = origin + dir * d, normal = n, distance = d };
 				}
 			return found;
 		}
