@@ -6,8 +6,6 @@ using Xunit;
 
 public class ControlTests : Scene
 {
-	static Vector3 E(GameObject g) => g.transform.localEulerAngles;
-
 	static FVRInteractiveObject Grip(FVRViveHand hand = null, Vector3 at = default, float yaw = 0f)
 	{
 		var g = Obj("grip").AddComponent<FVRInteractiveObject>();
@@ -226,10 +224,7 @@ public class ControlTests : Scene
 	public void AutoStabPutsDustUnderARunningRotor()
 	{
 		var c = Stab();
-		var ground = Obj("ground");
-		ground.layer = 8;
-		ground.transform.position = new Vector3(0f, -5f, 0f);
-		ground.AddComponent<BoxCollider>().size = new Vector3(20f, 1f, 20f);
+		var ground = Ground(8, -5f);
 		Turn(c.engineswitch, 60f);
 		Frames();
 		Assert.True(c.PS.isPlaying);
@@ -325,9 +320,7 @@ public class ControlTests : Scene
 	[Fact]
 	public void AutoGearFoldsHighAndLowersNearTheGround()
 	{
-		var ground = Obj("ground");
-		ground.layer = 9;
-		ground.AddComponent<BoxCollider>().size = new Vector3(100f, 0f, 100f);
+		var ground = Ground(9);
 		var c = Wire<AutoGear>(s => { s.lm = 1 << 9; s.raypos.transform.position = new Vector3(0f, 30f, 0f); Turn(s.GearLever, 45f); });
 		Frames();
 		Assert.Equal(new Vector3(90f, 0f, 0f), E(c.gear));

@@ -9,15 +9,6 @@ public class DamageTests : Scene
 {
 	static Damage Hit(Damage.DamageClass c, float blunt) => new Damage { Class = c, Dam_Blunt = blunt };
 
-	static GameObject Ground(int layer, float y = 0f)
-	{
-		var g = Obj("ground");
-		g.layer = layer;
-		g.transform.position = new Vector3(0f, y, 0f);
-		g.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
-		return g;
-	}
-
 	static tailbreak Tail(bool run = false) => Wire<tailbreak>(s =>
 	{
 		s.enabled = run;

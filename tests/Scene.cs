@@ -64,6 +64,19 @@ public abstract class Scene
 		return c;
 	}
 
+	/// A flat ground box, 100 x 1 x 100, centred at height y on the given layer.
+	protected static GameObject Ground(int layer, float y = 0f)
+	{
+		var g = Obj("ground");
+		g.layer = layer;
+		g.transform.position = new Vector3(0f, y, 0f);
+		g.AddComponent<BoxCollider>().size = new Vector3(100f, 1f, 100f);
+		return g;
+	}
+
+	/// A GameObject's local Euler angles as read back.
+	protected static Vector3 E(GameObject g) => g.transform.localEulerAngles;
+
 	/// The player: body with head, neck and torso; the movement manager with two hands.
 	protected static FVRMovementManager Player()
 	{

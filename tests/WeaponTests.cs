@@ -7,8 +7,6 @@ using Xunit;
 
 public class WeaponTests : Scene
 {
-	static Vector3 E(GameObject g) => g.transform.localEulerAngles;
-
 	static AIM54guide Guide() => Wire<AIM54guide>(s => { s.LatchingMask = 1 << 12; Turn(s.autogear, 60f); });
 
 	[Fact]
