@@ -57,24 +57,27 @@ namespace UnityEngine
 			foreach (var mb in Running()) Call(mb, "Update", null);
 			foreach (var mb in Running())
 			{
-				foreach (var co in mb.coroutines.ToArray()) if (!co.done && Time.time + 1e-4f >= co.resumeAt) Advance(mb, co);
+				foreach (var co in mb.coroutines.ToArray()) if (!co.done && Due(co.resumeAt)) Advance(mb, co);
 				mb.coroutines.RemoveAll(c => c.done);
 				for (int k = 0; k < mb.invokes.Count; k++)
 				{
 					var (method, at, rate) = mb.invokes[k];
-					if (Time.time + 1e-4f < at) continue;
+					if (!Due(at)) continue;
 					mb.invokes[k] = (method, at + rate, rate);
 					Call(mb, method, null);
 				}
 			}
 			foreach (var mb in Running()) Call(mb, "LateUpdate", null);
-			for (int i = doomed.FindIndex(d => Time.time + 1e-4f >= d.at); i >= 0; i = doomed.FindIndex(d => Time.time + 1e-4f >= d.at))
+			for (int i; (i = doomed.FindIndex(d => Due(d.at))) >= 0;)
 			{
 				Object obj = doomed[i].obj;
 				doomed.RemoveAt(i);
 				Kill(obj);
 			}
 		}
+
+		/// Whether a time set ahead has come, allowing for rounding in the summed frame times.
+		static bool Due(float at) => Time.time + 1e-4f >= at;
 
 		internal static IEnumerable<GameObject> Live() => scene.Where(g => !g.destroyed).ToArray();
 

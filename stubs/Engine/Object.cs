@@ -44,12 +44,7 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject(string name)
-		{
-			this.name = name;
-			components.Add(new Transform { owner = this });
-			EngineLoop.Register(this);
-		}
+		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool register)
 		{
 			this.name = name;
