@@ -206,8 +206,10 @@ public class DamageTests : Scene
 			Turn(s.speedmeter, 0f, 350f);
 		});
 		Frames(5);
-		Assert.True(c.RB.mass < 1000f);
+		Assert.InRange(c.RB.mass, 1000.1f, 3500f);
 		Assert.True(c.ssvr.enabled);
+		Frames(1500);
+		Assert.Equal(3500f, c.RB.mass, 0);
 		Turn(c.speedmeter, 0f, 10f);
 		Frames();
 		Assert.Equal(1000f, c.RB.mass);

@@ -339,6 +339,15 @@ public class WeaponTests : Scene
 		Turn(c.vMount, 89f);
 		Frames();
 		Assert.True(c.jointH.useSpring && c.RotLock.activeSelf);
+		c.vWheel.angularVelocity = new Vector3(-50f, 0f, 0f);
+		Turn(c.vMount, 0.1f);
+		Frames(4);
+		Assert.Equal(0f, E(c.vMount).x, 3);
+		c.vWheel.angularVelocity = new Vector3(50f, 0f, 0f);
+		Turn(c.vMount, 89.9f);
+		Frames(4);
+		Assert.Equal(90f, E(c.vMount).x, 3);
+		Assert.Equal(0f, E(c.vMount).y + E(c.vMount).z, 3);
 	}
 
 	[Fact]

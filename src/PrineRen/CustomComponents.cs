@@ -53,9 +53,9 @@ namespace PrineRen
 
     /// <summary>
     /// Aims a two-axis mount from how fast the player spins two wheel rigidbodies. The vertical
-    /// mount pitches by wheel spin times speedV, and the horizontal mount yaws by spin times
-    /// speedH. Yaw input is only taken while the vertical mount is below 85 degrees; at 85 or
-    /// above, the horizontal hinge spring is switched on instead.
+    /// mount pitches by wheel spin times speedV, between stops at 0 and 90 degrees, and the
+    /// horizontal mount yaws by spin times speedH. Yaw input is only taken while the vertical
+    /// mount is below 85 degrees; at 85 or above, the horizontal hinge spring is switched on instead.
     /// </summary>
     public class Cannonrotate : MonoBehaviour
     {
@@ -96,22 +96,11 @@ namespace PrineRen
             // small wobbles of the wheel do not move the mount.
             if (vertical.x >= 1f || vertical.x <= -1f)
             {
-                if (vMount.transform.localEulerAngles.x > 90f)
-                {
-                    vMount.transform.localEulerAngles = new Vector3(90, 0, 0);
-                    vMount.transform.Rotate(0*Time.deltaTime, 0, 0);
-                }
-                if (vMount.transform.localEulerAngles.x < 0f)
-                {
-                    vMount.transform.localEulerAngles = new Vector3(0, 0, 0);
-                    vMount.transform.Rotate(0*Time.deltaTime, 0, 0);
-                }
-                else
-                {
-                    // Rotate takes degrees. For example, spin 3 with speedV 0.1 at 60 frames per
-                    // second pitches the mount by 3 × 0.1 / 60 = 0.005 degrees this frame.
-                    vMount.transform.Rotate(new Vector3((vertical.x * speedV) * Time.deltaTime, 0, 0));
-                }
+                // The pitch reads back in 0..360, so it is taken as a signed angle, stepped and
+                // held between the stops at 0 and 90. For example, spin 3 with speedV 0.1 at 60
+                // frames per second pitches the mount by 3 × 0.1 / 60 = 0.005 degrees this frame.
+                float pitch = Mathf.DeltaAngle(0f, vMount.transform.localEulerAngles.x) + (vertical.x * speedV) * Time.deltaTime;
+                vMount.transform.localEulerAngles = new Vector3(Mathf.Clamp(pitch, 0f, 90f), 0, 0);
             }
             
             if (vMount.transform.localEulerAngles.x >= 85f)

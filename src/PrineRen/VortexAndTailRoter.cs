@@ -1,6 +1,6 @@
 /*
  * Models a vortex-ring state while the engine runs. When the vertical and speed meter needles sit
- * in a set window, mass eases away from 1000 and shaking turns on. Outside that window mass snaps
+ * in a set window, mass eases up from 1000 and shaking turns on. Outside that window mass snaps
  * back to 1000 and shaking stops.
  */
 using System;
@@ -35,6 +35,9 @@ namespace PrineRen
         }
         private void Update()
         {
+            // The speed needle reads back in 0..360; the mass and shake formulas take it signed,
+            // so 355 counts as -5.
+            float needle = Mathf.DeltaAngle(0f, this.speedmeter.transform.localEulerAngles.y);
             // Every branch below sets ssvr.enabled again, so this crash setting can be overwritten
             // in the same frame.
             if(this.tb.crashed)
@@ -52,22 +55,23 @@ namespace PrineRen
             if(this.verticlemeter.transform.localEulerAngles.y > 45 && this.verticlemeter.transform.localEulerAngles.y < 90 && this.speedmeter.transform.localEulerAngles.y > 345 && this.speedmeter.transform.localEulerAngles.y < 360)
             {
                 // weight is the SmoothDamp velocity and must persist between frames; a 5-second
-                // smoothing time makes mass drift rather than jump.
-                RB.mass = Mathf.SmoothDamp(RB.mass, 1000 + (15 - this.speedmeter.transform.localEulerAngles.y) * 100, ref this.weight, 5f);
-            this.shake.ShakeCoroutine(this.shake.gameObject.transform, ObjectShake.ShakeDirection.Both, 1.5f - (this.speedmeter.transform.localEulerAngles.y * 0.1f), true);
+                // smoothing time makes mass drift rather than jump. With the needle at -5 the mass
+                // rises toward 1000 + (15 + 5) × 100 = 3000.
+                RB.mass = Mathf.SmoothDamp(RB.mass, 1000 + (15 - needle) * 100, ref this.weight, 5f);
+            this.shake.ShakeCoroutine(this.shake.gameObject.transform, ObjectShake.ShakeDirection.Both, 1.5f - (needle * 0.1f), true);
             this.ssvr.enabled = true;
             }
             else
             {
                 RB.mass = 1000;
-                this.shake.ShakeCoroutine(this.shake.gameObject.transform, ObjectShake.ShakeDirection.Both, 1.5f - (this.speedmeter.transform.localEulerAngles.y * 0.1f), false);
+                this.shake.ShakeCoroutine(this.shake.gameObject.transform, ObjectShake.ShakeDirection.Both, 1.5f - (needle * 0.1f), false);
                 this.ssvr.enabled = false;
             }
         }
         else
         {
             RB.mass = 1000;
-            this.shake.ShakeCoroutine(this.shake.gameObject.transform, ObjectShake.ShakeDirection.Both, 1.5f - (this.speedmeter.transform.localEulerAngles.y * 0.1f), false);
+            this.shake.ShakeCoroutine(this.shake.gameObject.transform, ObjectShake.ShakeDirection.Both, 1.5f - (needle * 0.1f), false);
             this.ssvr.enabled = false;
         }
         }
