@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using FistVR;
 using PrineRen;
 using UnityEngine;
@@ -37,7 +38,11 @@ public class CrewTests : Scene
 		c.SimpleInteraction(mm.Hands[0]);
 		Frames();
 		GM.CurrentPlayerBody.Health = 0f;
-		Frames();
+		var log = new StringWriter();
+		var stderr = System.Console.Error;
+		System.Console.SetError(log);
+		try { Frames(); } finally { System.Console.SetError(stderr); }
+		Assert.Equal("", log.ToString());
 		Assert.Null(c.hand);
 		Assert.Equal(90f, c.ejectblock.transform.localEulerAngles.x);
 		Assert.Null(mm.transform.parent);

@@ -719,7 +719,7 @@ namespace PrineRen
 					is_inseat = false;
 					RemoveHand();
 				}
-				if (hand.MovementManager.transform.position.y < GM.CurrentSceneSettings.CatchHeight)
+				else if (hand.MovementManager.transform.position.y < GM.CurrentSceneSettings.CatchHeight)
 				{
 					is_inseat = false;
 					RemoveHand();
