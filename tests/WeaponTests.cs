@@ -148,6 +148,7 @@ public class WeaponTests : Scene
 		Frames(5);
 		Assert.Same(target, c.enemy);
 		Assert.True(c.transform.position.z > 0f && c.transform.position.x > 0f);
+		Object.Destroy(GameObject.Find("F14DRadar"));
 		Frames(100);
 		Assert.True(c == null);
 		Assert.NotNull(GameObject.Find("explode(Clone)"));
@@ -195,17 +196,27 @@ public class WeaponTests : Scene
 		var radar = Obj("RadarTrigger");
 		radar.transform.position = new Vector3(10f, 0f, 17.32f);
 		c.SendMessage("OnTriggerStay", radar.AddComponent<BoxCollider>());
+		c.SendMessage("OnTriggerStay", radar.GetComponent<BoxCollider>());
 		Frames(2);
+		Assert.Null(c.SAMRADAR);
 		Assert.Equal(30f, E(c.MainY).y, 1);
 		Assert.True(c.R30DM.activeSelf && c.UPnLOW.activeSelf && c.Tracking.activeSelf);
 		Assert.False(c.R10DM.activeSelf || c.L30DM.activeSelf);
+		Object.Destroy(radar);
+		Frames(3);
+		Assert.False(c.locked || c.Tracking.activeSelf || c.R30DM.activeSelf);
 		var missile = Obj("MissileCore");
 		missile.transform.position = new Vector3(0f, 0f, 1050f);
 		c.SendMessage("OnTriggerStay", missile.AddComponent<BoxCollider>());
-		Frames();
-		Assert.True(c.shot);
+		c.SendMessage("OnTriggerStay", missile.GetComponent<BoxCollider>());
+		Frames(8);
+		Assert.True(c.shot && c.Tracking.activeSelf);
+		Assert.Null(c.Missile);
 		Assert.True(c.R6.activeSelf);
 		Assert.False(c.R5.activeSelf || c.R7.activeSelf);
+		Object.Destroy(missile);
+		Frames(3);
+		Assert.False(c.Tracking.activeSelf);
 	}
 
 	[Fact]
@@ -222,7 +233,11 @@ public class WeaponTests : Scene
 		}
 		Contact("RadarTrigger", new Vector3(-10f, 0f, 17.32f));
 		Contact("RadarTrigger", new Vector3(0f, 0f, 2000f));
+		Contact("RadarTrigger", new Vector3(0f, 0f, 2000f));
 		Contact("MissileCore", new Vector3(0f, 0f, 1050f));
+		Contact("MissileCore", new Vector3(0f, 0f, 1600f));
+		Contact("MissileCore", new Vector3(0f, 0f, 1700f));
+		var second = Contact("MissileCore", new Vector3(-600f, 0f, 1039.23f));
 		Frames(2);
 		Assert.Equal(0.5f, c.beep.volume, 3);
 		Assert.Single(c.currentAI);
@@ -231,6 +246,11 @@ public class WeaponTests : Scene
 		Assert.True(c.shot);
 		Assert.True(c.R5.activeSelf && c.R6.activeSelf);
 		Assert.False(c.R7.activeSelf);
+		Assert.Equal(2, c.currentAI2.Count);
+		Assert.True(c.L30D.activeSelf);
+		Object.Destroy(second);
+		Frames(2);
+		Assert.False(c.L30D.activeSelf);
 	}
 
 	[Fact]
@@ -253,6 +273,15 @@ public class WeaponTests : Scene
 		Frames(3);
 		Assert.False(c.laser.IsOn || c.mark.activeSelf);
 		Assert.Empty(c.currentAI);
+		var beyond = Soldier(new Vector3(0f, 0f, 3000f)).Links[1];
+		var dead = new[] { Soldier(new Vector3(0f, 0f, 20f)).Links[1], Soldier(new Vector3(0f, 0f, 40f)).Links[1] };
+		foreach (var l in new[] { beyond, dead[0], dead[1] }) c.SendMessage("OnTriggerEnter", l.GetComponent<Collider>());
+		Frames();
+		foreach (var l in dead) Object.Destroy(l.S.gameObject);
+		Frames(2);
+		Assert.Same(beyond.transform, c.nearestAI);
+		Frames();
+		Assert.False(c.laser.IsOn || c.mark.activeSelf);
 	}
 
 	[Fact]
@@ -429,6 +458,11 @@ public class WeaponTests : Scene
 		Assert.True(c == null && c.phys == null);
 		Assert.Same(c.bombobj.transform, GameObject.Find("explosion(Clone)").transform.parent);
 		Assert.NotNull(GameObject.Find("explode(Clone)"));
+		var timed = Wire<BombRelease>(s => s.bomb.Mount = s.bomb.transform.parent = Obj("pylon").transform);
+		Frames(495);
+		Assert.True(timed != null && timed.bomb.Mount == null);
+		Frames(10);
+		Assert.True(timed == null);
 	}
 
 	[Fact]
@@ -476,6 +510,10 @@ public class WeaponTests : Scene
 		Assert.Equal(30f - 5f * 0.5f * 0.02f, c.X, 4);
 		Assert.True(c.Y < 30f);
 		Assert.Equal(c.X, E(c.c_CameraRot).x, 3);
+		Turn(c.gunSwitch, 60f);
+		Frames();
+		Assert.True(c.g_40mmCannon.IsSeerEngaged);
+		Assert.False(c.g_105mmCannon.IsSeerEngaged);
 		Turn(c.fovSwitch, 60f);
 		Frames();
 		Assert.Equal(15f, c.cam.fieldOfView);

@@ -200,6 +200,8 @@ namespace PrineRen
         private void OnDestroy()
         {
             keyword.Stop();
+            keyword.OnPhraseRecognized -= Keyword_OnPhraseRecognized;
+            keyword.Dispose();
         }
     }
 }

@@ -155,7 +155,7 @@ namespace PrineRen
             {
                 if (!jester.m_isLargeAperture)
                 {
-                    for (int i = 0; i < datalink.Count; i++)
+                    for (int i = datalink.Count - 1; i >= 0; i--)
                     {
                         if (datalink[i] != null)
                         {
@@ -487,9 +487,11 @@ namespace PrineRen
 
         void OnDestroy()
         {
-            // Stops the recognizer so that no phrase event reaches this component once it is
-            // destroyed.
+            // Stops and releases the recognizer so that no phrase event reaches this component
+            // once it is destroyed.
             keyword.Stop();
+            keyword.OnPhraseRecognized -= Keyword_OnPhraseRecognized;
+            keyword.Dispose();
         }
 
     }

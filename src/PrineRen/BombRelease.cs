@@ -2,7 +2,7 @@
  * Drops and detonates a bomb attachment. Each frame it finds the object named BomberTrigger, and
  * once that is rotated 45° or more, it detaches the bomb from its mount a single time. After that,
  * a hard enough collision with the safety turned destroys this component, and OnDestroy spawns the
- * explosion prefabs under bombobj.
+ * explosion prefabs under bombobj; 10 seconds after the release it goes off on its own.
  */
 using FistVR;
 using System.Xml.Schema;
@@ -46,12 +46,14 @@ namespace PrineRen
             // The trigger is looked up by name every frame; if none exists, the release flags keep
             // their values.
             bomberTrigger = GameObject.Find("BomberTrigger");
+            // Once the bomb is off its mount, the fuse runs: timeb adds up the frames, and after
+            // 10 seconds the bomb goes off even without a collision.
             if (release2 == true)
             {
-                if (detached == false)
+                if (detached == true)
                 {
 
-                    timeb = Time.deltaTime;
+                    timeb += Time.deltaTime;
                     Debug.Log("fuse activated");
                     if (timeb >= 10)
                     {

@@ -108,11 +108,11 @@ namespace PrineRen
                 hMount.transform.Rotate(0, 0, 0);
                 jointH.useSpring = true;
 
-                if (hMount.transform.localRotation.x > 1)
+                if (Mathf.DeltaAngle(0f, hMount.transform.localEulerAngles.y) > 1)
                 {
                     RotLock.SetActive(false);
                 }
-                else if(hMount.transform.localRotation.x < -1)
+                else if(Mathf.DeltaAngle(0f, hMount.transform.localEulerAngles.y) < -1)
                 {
                     RotLock.SetActive(false);
                 }
@@ -202,7 +202,9 @@ namespace PrineRen
             // object with that name exists.
             mark = GameObject.Find("AIM54Mark");
             
-            guide = GameObject.Find("F14DRadar").GetComponent<AIM54guide2>();
+            // With no active radar in the scene the guide is null and the last target is kept.
+            GameObject radar = GameObject.Find("F14DRadar");
+            guide = radar != null ? radar.GetComponent<AIM54guide2>() : null;
                 
             // link and enemy are overwritten only when the radar has a value, so the last target
             // is kept when the radar's fields are null.
@@ -343,7 +345,9 @@ namespace PrineRen
                     countdown = 0f;
                 }
 
-                if (link != null)
+                // As in steering, the enemy takes priority, so only one of the two blocks can
+                // detonate the missile.
+                if (link != null && enemy == null)
                 {
                     if (Vector3.Distance(transform.position, link.gameObject.transform.position) < 2.5f || countdown < 5f)
                     {

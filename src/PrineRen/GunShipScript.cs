@@ -113,10 +113,13 @@ namespace PrineRen
 				GM.CurrentMovementManager.transform.eulerAngles = sitpos.transform.eulerAngles;
 				if(jsjs.m_hand != null){
 					if(jsjs.m_hand.Input.TriggerPressed){
+						// Only the selected cannon's sear is released; the other one is engaged.
 						if(gunSwitch.transform.localEulerAngles.x > 45){
+							g_40mmCannon.EngageSeer();
 							g_105mmCannon.ReleaseSeer();
 						}
 						else{
+							g_105mmCannon.EngageSeer();
 							g_40mmCannon.ReleaseSeer();
 						}
 					}

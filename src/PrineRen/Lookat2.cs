@@ -1,8 +1,8 @@
 /*
  * Tracks the nearest Sosig torso that has entered the trigger. Each step removes destroyed
  * entries, picks the one nearest the player, glides mark toward it, and aims lookAtObj and the
- * laser at it. The laser is turned off and both objects reset when there is no target or the last
- * measured distance exceeds 2500.
+ * laser at it. The laser is turned off and both objects reset when there is no target or it is
+ * farther than 2500.
  */
 using System.Collections.Generic;
 using FistVR;
@@ -34,16 +34,16 @@ namespace PrineRen
 
         void FixedUpdate()
         {
-            // distanceNearest comes from the previous step, so the range cutoff lags one step
-            // behind.
-            if ((currentAI == null) || nearestAI == null || distanceNearest > 2500)
+            // The range cutoff measures the current target, and only a target within it turns
+            // the laser and mark on.
+            if ((currentAI == null) || nearestAI == null || Vector3.Distance(player.position, nearestAI.position) > 2500)
             {
                 laser.TurnOff();
                 mark.SetActive(false);
                 mark.transform.localPosition = new Vector3(0, 0, 0);
                 lookAtObj.transform.localEulerAngles = new Vector3(0, 0, 0);
             }
-            if (nearestAI != null)
+            else if (nearestAI != null)
             {
                 laser.TurnOn();
                 mark.SetActive(true);
@@ -59,7 +59,7 @@ namespace PrineRen
 
             if (currentAI != null)
             {
-                for (int i = 0; i < currentAI.Count; i++)
+                for (int i = currentAI.Count - 1; i >= 0; i--)
                 {
                     if (currentAI[i] == null)
                     {

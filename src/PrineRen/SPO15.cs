@@ -63,9 +63,9 @@ namespace PrineRen
 		void OnTriggerStay(Collider other)
 		{
 			if (SAMRADARMain == null) { if (other.gameObject.name == "RadarTrigger") { SAMRADARMain = other.gameObject; locked = true; } }
-			else if (SAMRADARMain != null) { if (other.gameObject.name == "RadarTrigger") { if (SAMRADAR == null) { SAMRADAR = other.gameObject; locked = true; } } }
+			else if (SAMRADARMain != null) { if (other.gameObject.name == "RadarTrigger") { if (SAMRADAR == null && other.gameObject != SAMRADARMain) { SAMRADAR = other.gameObject; locked = true; } } }
 			if (MissileMain == null) { if (other.gameObject.name == "MissileCore") { MissileMain = other.gameObject; locked = false; shot = true; } }
-			else if (MissileMain != null) { if (other.gameObject.name == "MissileCore") { if (Missile == null) { Missile = other.gameObject; locked = false; shot = true; } } }
+			else if (MissileMain != null) { if (other.gameObject.name == "MissileCore") { if (Missile == null && other.gameObject != MissileMain) { Missile = other.gameObject; locked = false; shot = true; } } }
 		}
 
 		void FixedUpdate()
@@ -150,37 +150,37 @@ namespace PrineRen
 				if (MissileMain != null)
 				{
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1500 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1600) { R1.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1500 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1600) { R1.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1500 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1600) { R1.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1400 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1500) { R2.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1400 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1500) { R2.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1400 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1500) { R2.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1300 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1400) { R3.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1300 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1400) { R3.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1300 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1400) { R3.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1200 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1300) { R4.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1200 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1300) { R4.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1200 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1300) { R4.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1100 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1200) { R5.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1100 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1200) { R5.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1100 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1200) { R5.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1000 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1100) { R6.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1000 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1100) { R6.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1000 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1100) { R6.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 900 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 1000) { R7.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 900 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1000) { R7.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 900 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 1000) { R7.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 800 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 900) { R8.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 800 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 900) { R8.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 800 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 900) { R8.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 700 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 800) { R9.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 700 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 800) { R9.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 700 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 800) { R9.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 600 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 700) { R10.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 600 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 700) { R10.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 600 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 700) { R10.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 500 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 600) { R11.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 500 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 600) { R11.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 500 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 600) { R11.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 400 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 500) { R12.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 400 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 500) { R12.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 400 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 500) { R12.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 300 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 400) { R13.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 300 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 400) { R13.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 300 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 400) { R13.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 200 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 300) { R14.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 200 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 300) { R14.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 200 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 300) { R14.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 100 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 200) { R15.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 100 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 200) { R15.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 100 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 200) { R15.SetActive(false); }
 					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 0 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 100) { R16.SetActive(true); }
-					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 0 && Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 100) { R16.SetActive(false); }
+					if (Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) <= 0 || Vector3.Distance(gameObject.transform.position, MissileMain.transform.position) > 100) { R16.SetActive(false); }
 				}
 				if (Y.transform.localEulerAngles.y > 180) if (Y.transform.localEulerAngles.y < 250) { RearLeft.SetActive(true); }
 				if (Y.transform.localEulerAngles.y <= 180 || Y.transform.localEulerAngles.y >= 250) { RearLeft.SetActive(false); }
@@ -277,11 +277,13 @@ namespace PrineRen
 			{
 				SAMRADAR = null;
 				tracking = false;
+				locked = false;
 			}
 			if (MissileMain == null)
 			{
 				Missile = null;
 				shot = false;
+				tracking = false;
 			}
 		}
 		void AxisLookAtX(Transform tr_self, Vector3 lookPos, Vector3 directionAxis)

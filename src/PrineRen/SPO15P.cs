@@ -119,6 +119,7 @@ namespace PrineRen
 
                 for (int i = 1; i < objects.Count; i++)
                 {
+                    if (objects[i] == null) continue;
                     float distance = Vector3.Distance(player.position, objects[i].transform.position);
                     if (minDistance > distance)
                     {
@@ -162,6 +163,10 @@ namespace PrineRen
             {
                 AxisLookAtY(YM.transform, Missile.transform.position, Vector3.forward);
             }
+            else
+            {
+                YM.transform.localEulerAngles = new Vector3(0, 0, 0);
+            }
 
             beep.volume = volknob.transform.localEulerAngles.x / 180;
 
@@ -185,7 +190,7 @@ namespace PrineRen
 
             if (currentAI != null)
             {
-                for (int i = 0; i < currentAI.Count; i++)
+                for (int i = currentAI.Count - 1; i >= 0; i--)
                 {
                     if (
                         currentAI[i] == null ||
@@ -202,7 +207,7 @@ namespace PrineRen
 
             if (currentAI2 != null)
             {
-                for (int i1 = 0; i1 < currentAI2.Count; i1++)
+                for (int i1 = currentAI2.Count - 1; i1 >= 0; i1--)
                 {
                     if (
                         currentAI2[i1] == null ||

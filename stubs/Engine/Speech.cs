@@ -1,5 +1,5 @@
 // Stand-in for the engine's keyword recognizer (there is no speech device here): it keeps its
-// keywords, Start/Stop, and the host's part can Say a phrase, which raises OnPhraseRecognized
+// keywords, Start/Stop/Dispose, and the host's part can Say a phrase, which raises OnPhraseRecognized
 // only for one of its keywords while it runs.
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +29,7 @@ namespace UnityEngine.Windows.Speech
 
 		public void Start() => IsRunning = true;
 		public void Stop() => IsRunning = false;
+		public void Dispose() { IsRunning = false; live.Remove(this); }
 
 		/// The host's part speaks: each running recognizer that has the phrase as a keyword hears it.
 		public static void Say(string phrase)
