@@ -119,6 +119,14 @@ namespace PrineRen
 
         }
 
+        private void OnDestroy()
+        {
+            // Stops and releases the recognizer so no phrase reaches a destroyed aircraft.
+            keyword.Stop();
+            keyword.OnPhraseRecognized -= Keyword_OnPhraseRecognized;
+            keyword.Dispose();
+        }
+
         public void ConnectAir()
         {
             Instantiate(airsupplyTrig.GetGameObject(), gameObject.transform.position, gameObject.transform.rotation);
