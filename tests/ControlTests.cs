@@ -40,7 +40,7 @@ public class ControlTests : Scene
 		Assert.Equal(10f, E(c.joystickY).y, 3);
 		c.stickobj.ForceBreakInteraction();
 		Frames(2);
-		Assert.Same(mm.Head, mm.RightHand.transform.parent);
+		Assert.Same(mm.transform, mm.RightHand.transform.parent);
 		Assert.Equal(new Vector3(15f, 0f, 0f), E(c.joystickX));
 	}
 
@@ -62,8 +62,14 @@ public class ControlTests : Scene
 		Frames();
 		Assert.Equal(new Vector3(15f, 0f, 0f), E(c.joystickX));
 		Assert.Equal(new Vector3(0f, 15f, 0f), E(c.joystickY));
-		Assert.Same(mm.Head, mm.RightHand.transform.parent);
-		Assert.Same(mm.Head, mm.LeftHand.transform.parent);
+		Assert.Same(mm.transform, mm.RightHand.transform.parent);
+		Assert.Same(mm.transform, mm.LeftHand.transform.parent);
+		Hold(c.throttleobj, mm.Hands[0]);
+		Frames();
+		Hold(c.throttleobj, mm.Hands[1]);
+		Frames();
+		Assert.Same(mm.transform, mm.LeftHand.transform.parent);
+		Assert.Same(c.throttlespace.transform, mm.RightHand.transform.parent);
 	}
 
 	[Fact]
@@ -78,6 +84,9 @@ public class ControlTests : Scene
 		mm.RightHand.transform.localEulerAngles = new Vector3(0f, 80f, 0f);
 		Frames();
 		Assert.Equal(30f, E(c.joystickZ).y, 3);
+		Hold(c.stickobj, mm.Hands[0]);
+		Frames();
+		Assert.Same(mm.transform, mm.RightHand.transform.parent);
 		c.stickobj.ForceBreakInteraction();
 		Frames();
 		Assert.Equal(new Vector3(0f, 25f, 0f), E(c.joystickZ));
@@ -106,12 +115,17 @@ public class ControlTests : Scene
 		Assert.True(c.Rocket.m_isLargeAperture);
 		Assert.False(c.Cannon.m_isLargeAperture);
 		Assert.True(c.Flare.m_isLargeAperture);
+		Turn(c.engineswitch, 10f);
+		Frames();
+		c.throttleobj.ForceBreakInteraction();
+		Frames();
+		Assert.Same(mm.transform, mm.LeftHand.transform.parent);
 	}
 
 	[Fact]
 	public void RealthrottleReadsTheCoPilotProxyAndZeroesWhenOff()
 	{
-		var c = Wire<realthrottle>(s => { s.throttleobj = Grip(); s.PthrottleObj = null; Turn(s.engineswitch, 60f); Turn(s.CthrottleObj, 25f, 45f, 30f); });
+		var c = Wire<realthrottle>(s => { s.throttleobj = Grip(); s.PthrottleObj = null; Turn(s.engineswitch, 60f); s.CthrottleObj.transform.SetParent(Obj("cockpit", y: 10f).transform, false); Turn(s.CthrottleObj, 25f, 35f, 30f); });
 		Frames();
 		Assert.Equal(30f, E(c.throttle).z, 3);
 		Assert.False(c.Rocket.m_isLargeAperture || c.Flare.m_isLargeAperture);
@@ -145,6 +159,11 @@ public class ControlTests : Scene
 		Assert.Equal(10f, c.TrackedStick.transform.eulerAngles.z, 3);
 		Assert.Equal(20f, c.TrackedThrottle.transform.eulerAngles.z, 3);
 		Assert.Equal(mm.RightHand.transform.position, c.TrackedStick.transform.position);
+		Turn(c.engineswitch, 10f);
+		Frames();
+		c.throttleobj.ForceBreakInteraction();
+		Frames();
+		Assert.Same(mm.transform, mm.LeftHand.transform.parent);
 	}
 
 	static coldstart2 Rotor(float y)
@@ -382,6 +401,14 @@ public class ControlTests : Scene
 		Frames(2);
 		Assert.True(c.MaxAOA.activeSelf);
 		Assert.False(c.CheckGear.activeSelf);
+		Turn(c.AOA, 25f);
+		Frames(2);
+		Assert.False(c.MaxAOA.activeSelf);
+		Assert.True(c.OverG.activeSelf);
+		Turn(c.AOA, 5f);
+		Frames(2);
+		Assert.False(c.OverG.activeSelf);
+		Assert.True(c.CheckGear.activeSelf);
 	}
 
 	[Fact]

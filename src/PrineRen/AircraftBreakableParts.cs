@@ -33,7 +33,7 @@ namespace PrineRen
                 if (SpawnedThrottle == false && PthrottleObj == null)
                 {
                     TrackedThrottle = UnityEngine.Object.Instantiate<GameObject>(this.objThrottle.GetGameObject(), this.throttleobj.m_hand.gameObject.transform.position,
-                    new Quaternion(0f, 0f, 0f, 0f));
+                    Quaternion.identity);
                     SpawnedThrottle = true;
 
                 }
@@ -98,7 +98,7 @@ namespace PrineRen
                     leftHand = left.gameObject;
                     if (left != null || leftHand != null)
                     {
-                        player = left.Head.gameObject;
+                        player = left.MovementManager.gameObject;
                         leftHand.transform.parent = throttlespace.transform;
                     }
 
@@ -147,29 +147,31 @@ namespace PrineRen
                         }
                     }
                 }
+                // Angles read back through a rotation are not exact, so each detent is matched
+                // within a degree.
                 if (PthrottleObj != null)
                 {
                     throttle.transform.localEulerAngles = new Vector3(0, 0, PthrottleObj.transform.eulerAngles.z);
-                    if (PthrottleObj.transform.eulerAngles.x == 25)
+                    if (Mathf.Abs(Mathf.DeltaAngle(PthrottleObj.transform.eulerAngles.x, 25)) < 1)
                     {
                         Rocket.m_isLargeAperture = false;
                         Cannon.m_isLargeAperture = true;
                     }
-                    if (PthrottleObj.transform.eulerAngles.x == 50)
+                    if (Mathf.Abs(Mathf.DeltaAngle(PthrottleObj.transform.eulerAngles.x, 50)) < 1)
                     {
                         Rocket.m_isLargeAperture = true;
                         Cannon.m_isLargeAperture = false;
                     }
-                    if (PthrottleObj.transform.eulerAngles.x == 0)
+                    if (Mathf.Abs(Mathf.DeltaAngle(PthrottleObj.transform.eulerAngles.x, 0)) < 1)
                     {
                         Rocket.m_isLargeAperture = true;
                         Cannon.m_isLargeAperture = true;
                     }
-                    if (PthrottleObj.transform.eulerAngles.y == 45)
+                    if (Mathf.Abs(Mathf.DeltaAngle(PthrottleObj.transform.eulerAngles.y, 45)) < 1)
                     {
                         Flare.m_isLargeAperture = false;
                     }
-                    if (PthrottleObj.transform.eulerAngles.y == 0)
+                    if (Mathf.Abs(Mathf.DeltaAngle(PthrottleObj.transform.eulerAngles.y, 0)) < 1)
                     {
                         Flare.m_isLargeAperture = true;
                     }
@@ -179,26 +181,26 @@ namespace PrineRen
                     if (CthrottleObj != null)
                     {
                         throttle.transform.localEulerAngles = new Vector3(0, 0, CthrottleObj.transform.eulerAngles.z);
-                        if (CthrottleObj.transform.eulerAngles.x == 25)
+                        if (Mathf.Abs(Mathf.DeltaAngle(CthrottleObj.transform.eulerAngles.x, 25)) < 1)
                         {
                             Rocket.m_isLargeAperture = false;
                             Cannon.m_isLargeAperture = true;
                         }
-                        if (CthrottleObj.transform.eulerAngles.x == 50)
+                        if (Mathf.Abs(Mathf.DeltaAngle(CthrottleObj.transform.eulerAngles.x, 50)) < 1)
                         {
                             Rocket.m_isLargeAperture = true;
                             Cannon.m_isLargeAperture = false;
                         }
-                        if (CthrottleObj.transform.eulerAngles.x == 0)
+                        if (Mathf.Abs(Mathf.DeltaAngle(CthrottleObj.transform.eulerAngles.x, 0)) < 1)
                         {
                             Rocket.m_isLargeAperture = true;
                             Cannon.m_isLargeAperture = true;
                         }
-                        if (CthrottleObj.transform.eulerAngles.y == 45)
+                        if (Mathf.Abs(Mathf.DeltaAngle(CthrottleObj.transform.eulerAngles.y, 45)) < 1)
                         {
                             Flare.m_isLargeAperture = false;
                         }
-                        if (CthrottleObj.transform.eulerAngles.y == 0)
+                        if (Mathf.Abs(Mathf.DeltaAngle(CthrottleObj.transform.eulerAngles.y, 0)) < 1)
                         {
                             Flare.m_isLargeAperture = true;
                         }
@@ -210,16 +212,18 @@ namespace PrineRen
                         Flare.m_isLargeAperture = true;
                     }
                 }
-                if (throttleobj.m_isHeld == false)
+            }
+            // The release runs with the engine on or off, so a throttle let go after shutdown
+            // still hands the hand back to the rig.
+            if (throttleobj.m_isHeld == false)
+            {
+                if (leftHand != null || left != null)
                 {
-                    if (leftHand != null || left != null)
-                    {
-                        leftHand.transform.parent = player.transform;
+                    leftHand.transform.parent = player.transform;
 
-                        leftHand = null;
-                        left = null;
-                        player = null;
-                    }
+                    leftHand = null;
+                    left = null;
+                    player = null;
                 }
             }
         }

@@ -52,7 +52,7 @@ namespace PrineRen
 				{
 					if (TrackedThrottle == null)
 					{
-						TrackedThrottle = GameObject.Instantiate(objThrottle.GetGameObject(), throttleobj.m_hand.gameObject.transform.position, new Quaternion());
+						TrackedThrottle = GameObject.Instantiate(objThrottle.GetGameObject(), throttleobj.m_hand.gameObject.transform.position, Quaternion.identity);
 						SpawnedThrottle = true;
 					}
 				}
@@ -78,7 +78,7 @@ namespace PrineRen
 				{
 					if (TrackedStick == null)
 					{
-						TrackedStick = GameObject.Instantiate(objStick.GetGameObject(), stickobj.m_hand.gameObject.transform.position, new Quaternion());
+						TrackedStick = GameObject.Instantiate(objStick.GetGameObject(), stickobj.m_hand.gameObject.transform.position, Quaternion.identity);
 						SpawnedStick = true;
 					}
 				}
@@ -141,7 +141,7 @@ namespace PrineRen
 				rightHand = right.gameObject;
 				if (right != null && rightHand != null)
 				{
-					player = right.Head.gameObject;
+					player = right.MovementManager.gameObject;
 					rightHand.transform.parent = stickspace.transform;
 				}
 				//this is calculating the rotation of the stick, limited to a small range on two axes
@@ -219,7 +219,7 @@ namespace PrineRen
 					leftHand = left.gameObject;
 					if (left != null && leftHand != null)
 					{
-						player = left.Head.gameObject;
+						player = left.MovementManager.gameObject;
 						leftHand.transform.parent = throttlespace.transform;
 					}
 					//this is calculating the rotation of the throttle, limited to one axis
@@ -263,18 +263,19 @@ namespace PrineRen
 
 
 				}
-				if (!throttleobj.m_isHeld)//this is resetting the hand if no longer grabbing, if the hand isnt no longer grabbing you forever get locked into the throttle rotation
+			}
+			// The release runs with the engine on or off, so a throttle let go after shutdown
+			// still hands the hand back.
+			if (!throttleobj.m_isHeld)//this is resetting the hand if no longer grabbing, if the hand isnt no longer grabbing you forever get locked into the throttle rotation
+			{
+
+				if (leftHand != null || left != null)
 				{
-
-					if (leftHand != null || left != null)
-					{
-						leftHand.transform.parent = player.transform;
-						leftHand = null;
-						left = null;
-						player = null;
-					}
+					leftHand.transform.parent = player.transform;
+					leftHand = null;
+					left = null;
+					player = null;
 				}
-
 			}
 
 		}

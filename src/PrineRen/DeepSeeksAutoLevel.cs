@@ -52,6 +52,10 @@ namespace PrineRen
                 {
                     targetAltitude = gameObject.transform.position.y;    // Lock altitude on first detection
                     isHeightLocked = true;
+                    // Each engagement starts its controllers afresh, with no error summed before.
+                    pitchPID = new PIDController(angularPID.x, angularPID.y, angularPID.z);
+                    rollPID = new PIDController(angularPID.x, angularPID.y, angularPID.z);
+                    altitudePIDController = new PIDController(altitudePID.x, altitudePID.y, altitudePID.z);
                 }
                 X.enabled = false;
                 Y.enabled = false;

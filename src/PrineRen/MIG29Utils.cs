@@ -147,9 +147,17 @@ namespace PrineRen
 					OverG.SetActive(value: false);
 				}
 			}
+			else if (AOA.transform.localEulerAngles.x < 0.5f * maxAOAvalue || AltWarnSystem.airspeed.transform.localEulerAngles.y < 120f)
+			{
+				OverG.SetActive(value: false);
+			}
 			if (AOA.transform.localEulerAngles.x >= maxAOAvalue)
 			{
 				MaxAOA.SetActive(value: true);
+			}
+			else if (AOA.transform.localEulerAngles.x < maxAOAvalue)
+			{
+				MaxAOA.SetActive(value: false);
 			}
 			if (throttle.m_hand != null)
 			{

@@ -47,7 +47,7 @@ namespace PrineRen
 			{
 				if (!this.SpawnedStick && this.TrackedStick == null)
 				{
-					this.TrackedStick = GameObject.Instantiate(this.objStick.GetGameObject(), stickobj.m_hand.gameObject.transform.position, new Quaternion(0f, 0f, 0f, 0f));
+					this.TrackedStick = GameObject.Instantiate(this.objStick.GetGameObject(), stickobj.m_hand.gameObject.transform.position, Quaternion.identity);
 					SpawnedStick = true;
 				}
 				if (this.TrackedStick != null)
@@ -80,11 +80,17 @@ namespace PrineRen
 			}
 			if (this.stickobj.m_isHeld)
 			{
+				// A hand that takes the stick from the other one sends that one back to the rig.
+				if (this.rightHand != null && this.right != this.stickobj.m_hand)
+				{
+					this.rightHand.transform.parent = this.player.transform;
+				}
 				this.right = this.stickobj.m_hand;
 				this.rightHand = this.right.gameObject;
 				if (this.right != null || this.rightHand != null)
 				{
-					this.player = this.right.Head.gameObject;
+					// The hand goes back under the player's rig on release.
+					this.player = this.right.MovementManager.gameObject;
 					this.rightHand.transform.parent = stickspace.transform;
 				}
 				this.stickXmove = this.rightHand.transform.localPosition.z;

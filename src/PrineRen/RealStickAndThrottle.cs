@@ -40,8 +40,13 @@ namespace PrineRen
 		void FixedUpdate () {
 				if(throttleobj.m_isHeld)
 				{
+					// A hand that takes the throttle from the other one sends that one back to the rig.
+					if(left != null && player != null && left != throttleobj.m_hand)
+					{
+					left.gameObject.transform.parent = player.transform;
+					}
 					left = throttleobj.m_hand;
-					player = left.Head.gameObject;
+					player = left.MovementManager.gameObject;
 					left.gameObject.transform.parent = throttlespace.transform;
 					// Throttle travel is local z clamped to 0..0.2; times 225 this gives 0..45
 					// degrees, e.g. 0.1 gives 22.5.
@@ -58,7 +63,7 @@ namespace PrineRen
 				}
 				if(!throttleobj.m_isHeld)
 				{
-					// player holds the head captured while the throttle is held; clearing it makes
+					// player holds the rig captured while the throttle is held; clearing it makes
 					// the restore run only once per release.
 					if(left != null && player != null)
 					{
@@ -68,9 +73,13 @@ namespace PrineRen
 				}
 				if(stickobj.m_isHeld)
 				{
+					if(right != null && anotherplayer != null && right != stickobj.m_hand)
+					{
+					right.gameObject.transform.parent = anotherplayer.transform;
+					}
 					right = stickobj.m_hand;
 					right.gameObject.transform.parent = stickspace.transform;
-					anotherplayer = right.Head.gameObject;
+					anotherplayer = right.MovementManager.gameObject;
 					// Forward travel 0..0.3 times 100 gives up to 30 degrees on x. Sideways travel
 					// 0..0.09 times 333 gives about 30 degrees on y.
 					stickXmove = right.gameObject.transform.localPosition.z;

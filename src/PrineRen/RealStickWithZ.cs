@@ -31,11 +31,15 @@ namespace PrineRen {
         private void Update() {
 
             if (stickobj.m_isHeld == true) {
+                // A hand that takes the stick from the other one sends that one back to the rig.
+                if (rightHand != null && right != stickobj.m_hand) {
+                    rightHand.transform.parent = player.transform;
+                }
                 right = stickobj.m_hand;
                 rightHand = right.gameObject;
 
                 if (right != null || rightHand != null) {
-                    player = right.Head.gameObject;
+                    player = right.MovementManager.gameObject;
                     rightHand.transform.parent = stickspace.transform;
                 }
 

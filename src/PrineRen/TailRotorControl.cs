@@ -36,6 +36,7 @@ namespace PrineRen
         public RealStick RS;
         public float y;
         public float ysp;
+        private float rudforcesp;
         public coldstart2 CS;
 
         void Start()
@@ -48,9 +49,9 @@ namespace PrineRen
             // The clamp acts on the angle left by the previous step's stick copy, so the meshes
             // always see 60–120° even when the stick turns farther.
             rudref.transform.localEulerAngles = new Vector3(0, Mathf.Clamp(rudref.transform.localEulerAngles.y, 60, 120), 0);
-            // rudforce spans -30 to +30 about the centre. It shares ysp with the re-centring
-            // SmoothDamp below, so both smoothings drive one velocity.
-            rudforce = Mathf.SmoothDamp(rudforce, (rudref.transform.localEulerAngles.y) - 90, ref ysp, 0.5f);
+            // rudforce spans -30 to +30 about the centre. It keeps its own smoothing velocity,
+            // apart from ysp of the re-centring SmoothDamp below.
+            rudforce = Mathf.SmoothDamp(rudforce, (rudref.transform.localEulerAngles.y) - 90, ref rudforcesp, 0.5f);
             RudderGeoL.transform.localEulerAngles = new Vector3(0, Mathf.Clamp(rudref.transform.localEulerAngles.y, 60, 120), 0);
             RudderGeoL0.transform.localEulerAngles = new Vector3(Mathf.Clamp(rudref.transform.localEulerAngles.y, 60, 120), 0, 0);
             RudderGeoL1.transform.localEulerAngles = new Vector3(Mathf.Clamp(rudref.transform.localEulerAngles.y, 60, 120), 0, 0);

@@ -122,7 +122,7 @@ namespace PrineRen
                     this.heli.drag = 50;
                     this.heli.isKinematic = true;
                 }
-                if (this.heli.angularDrag < 50)
+                if (this.heli.angularDrag < 10)
                 {
                     this.heli.angularDrag = this.heli.angularDrag + 0.1f * Time.deltaTime;
                 }
