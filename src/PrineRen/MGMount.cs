@@ -51,7 +51,7 @@ namespace PrineRen
 				{
 					if (trackedObj == null)
 					{
-						trackedObj = GameObject.Instantiate(grabObj.GetGameObject(), grab.m_hand.gameObject.transform.position, new Quaternion());
+						trackedObj = GameObject.Instantiate(grabObj.GetGameObject(), grab.m_hand.gameObject.transform.position, Quaternion.identity);
 						Spawned = true;
 					}
 				}
