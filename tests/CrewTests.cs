@@ -38,11 +38,7 @@ public class CrewTests : Scene
 		c.SimpleInteraction(mm.Hands[0]);
 		Frames();
 		GM.CurrentPlayerBody.Health = 0f;
-		var log = new StringWriter();
-		var stderr = System.Console.Error;
-		System.Console.SetError(log);
-		try { Frames(); } finally { System.Console.SetError(stderr); }
-		Assert.Equal("", log.ToString());
+		Assert.Equal("", Logged());
 		Assert.Null(c.hand);
 		Assert.Equal(90f, c.ejectblock.transform.localEulerAngles.x);
 		Assert.Null(mm.transform.parent);
@@ -197,19 +193,30 @@ public class CrewTests : Scene
 		{
 			var t = typeof(T);
 			t.GetField("torso").SetValue(s, new List<SosigLink>());
-			t.GetField("fakeSosig").SetValue(s, new[] { Obj("fake") });
-			t.GetField("poses").SetValue(s, new[] { Obj("pose").transform });
-			foreach (string w in new[] { "sosigW1", "sosigW2", "sosigW3", "sosigW4" }) t.GetField(w).SetValue(s, new SosigWeapon[1]);
-			t.GetField("isStoped")?.SetValue(s, new bool[1]);
-			t.GetField("isSet")?.SetValue(s, new bool[1]);
-			((Transform[])t.GetField("poses").GetValue(s))[0].position = new Vector3(10f, 0f, 0f);
-			((GameObject[])t.GetField("fakeSosig").GetValue(s))[0].SetActive(false);
+			t.GetField("fakeSosig").SetValue(s, new[] { Obj("fake"), Obj("fake") });
+			t.GetField("poses").SetValue(s, new[] { Obj("pose").transform, Obj("pose").transform });
+			foreach (string w in new[] { "sosigW1", "sosigW2", "sosigW3", "sosigW4" }) t.GetField(w).SetValue(s, new SosigWeapon[2]);
+			t.GetField("isStoped")?.SetValue(s, new bool[2]);
+			t.GetField("isSet")?.SetValue(s, new bool[2]);
+			for (int i = 0; i < 2; i++)
+			{
+				((Transform[])t.GetField("poses").GetValue(s))[i].position = new Vector3(10f + 2f * i, 0f, 0f);
+				((GameObject[])t.GetField("fakeSosig").GetValue(s))[i].SetActive(false);
+			}
 			Turn((GameObject)t.GetField("hingeDoor").GetValue(s), 60f);
 		});
-		friend.Hand_Primary.HeldObject = Obj("rifle").AddComponent<SosigWeapon>();
 		c.SendMessage("OnTriggerEnter", Soldier(Vector3.zero, iff: 2).Links[1].GetComponent<Collider>());
-		c.SendMessage("OnTriggerEnter", friend.Links[1].GetComponent<Collider>());
+		friend = Friend(c);
 		return c;
+	}
+
+	/// A friendly Sosig with a rifle in hand, walked into the carrier's trigger at its door.
+	static Sosig Friend(Component carrier)
+	{
+		var friend = Soldier(Vector3.zero);
+		friend.Hand_Primary.HeldObject = Obj("rifle").AddComponent<SosigWeapon>();
+		carrier.SendMessage("OnTriggerEnter", friend.Links[1].GetComponent<Collider>());
+		return friend;
 	}
 
 	static void AssertStowed(Sosig s, GameObject fake, Rigidbody rigid)
@@ -240,12 +247,18 @@ public class CrewTests : Scene
 		Frames();
 		AssertUnloaded(friend, c.fakeSosig[0], new Vector3(10f, 0f, 0f));
 		Assert.Equal(Sosig.SosigOrder.Wander, friend.CurrentOrder);
+		Turn(c.hingeToggle, 10f);
+		var second = Friend(c);
+		friend.BodyState = second.BodyState = Sosig.SosigBodyState.Dead;
+		Frames();
+		Assert.Empty(c.torso);
 	}
 
 	[Fact]
 	public void SosigCarrierV2UnloadsAtTheDoorInACoroutine()
 	{
 		var c = Carrier<SosigCarrierV2>(out Sosig friend);
+		var second = Friend(c);
 		Frames();
 		AssertStowed(friend, c.fakeSosig[0], c.rigid);
 		Assert.True(friend.Agent.isStopped);
@@ -256,23 +269,41 @@ public class CrewTests : Scene
 		AssertUnloaded(friend, c.fakeSosig[0], new Vector3(0f, 0f, 1f));
 		Assert.Equal(Sosig.SosigOrder.Release, friend.CurrentOrder);
 		Assert.Equal(c.enterPoint.position, friend.Agent.destination);
+		friend.transform.position = new Vector3(5f, 0f, 0f);
+		Frames();
+		Assert.Equal(new Vector3(5f, 0f, 0f), friend.transform.position);
 		Turn(c.hingeToggle, 10f);
 		Frames(160);
+		Assert.True(c.isUnloading && second.gameObject.activeSelf);
+		Frames(160);
 		Assert.False(c.isUnloading);
+		second.BodyState = Sosig.SosigBodyState.Dead;
+		Frames();
+		Assert.DoesNotContain(second.Links[1], c.torso);
 	}
 
 	[Fact]
 	public void SosigCarrierV3UnloadsOnARepeatingInvoke()
 	{
 		var c = Carrier<SosigCarrierV3>(out Sosig friend);
+		var second = Friend(c);
 		Frames();
 		AssertStowed(friend, c.fakeSosig[0], c.rigid);
+		AssertStowed(second, c.fakeSosig[1], c.rigid);
 		Turn(c.hingeToggle, 60f);
 		Frames(25);
-		Assert.False(friend.gameObject.activeSelf);
+		Assert.False(friend.gameObject.activeSelf || second.gameObject.activeSelf);
 		Frames(30);
+		AssertUnloaded(second, c.fakeSosig[1], new Vector3(12f, 0f, 0f));
+		Frames(50);
 		AssertUnloaded(friend, c.fakeSosig[0], new Vector3(10f, 0f, 0f));
 		Assert.Equal(Sosig.SosigOrder.Release, friend.CurrentOrder);
+		foreach (var s in new[] { friend, second }) c.SendMessage("OnTriggerExit", s.Links[1].GetComponent<Collider>());
+		Assert.Equal("", Logged(100));
+		Turn(c.hingeToggle, 10f);
+		Friend(c).BodyState = Sosig.SosigBodyState.Dead;
+		Frames();
+		Assert.Empty(c.torso);
 	}
 
 	static FPVDrone Drone() => Wire<FPVDrone>(s =>

@@ -141,6 +141,16 @@ public abstract class Scene
 
 	protected static void Frames(int n = 1) => EngineLoop.Frame(n);
 
+	/// Runs frames and returns what the components' messages threw into the log meanwhile.
+	protected static string Logged(int n = 1)
+	{
+		var log = new System.IO.StringWriter();
+		var stderr = Console.Error;
+		Console.SetError(log);
+		try { Frames(n); } finally { Console.SetError(stderr); }
+		return log.ToString();
+	}
+
 	protected static void Turn(Component c, float x, float y = 0f, float z = 0f) => c.transform.localEulerAngles = new Vector3(x, y, z);
 	protected static void Turn(GameObject g, float x, float y = 0f, float z = 0f) => g.transform.localEulerAngles = new Vector3(x, y, z);
 

@@ -76,7 +76,10 @@ namespace PrineRen
                 {
                     for (int i = 0; i < torso.Count; i++)
                     {
-                        torso[i].S.BodyState = Sosig.SosigBodyState.InControl;
+                        // A destroyed entry is dropped before anything is read from it, and a dead
+                        // sosig is not woken, so the check below can drop it.
+                        if (torso[i] == null) { torso.Remove(torso[i]); i--; continue; }
+                        if (torso[i].S.BodyState != Sosig.SosigBodyState.Dead) torso[i].S.BodyState = Sosig.SosigBodyState.InControl;
                         torso[i].S.SetCurrentOrder(Sosig.SosigOrder.GuardPoint);
                         torso[i].S.SetMovementSpeed(Sosig.SosigMoveSpeed.Running);
                         torso[i].S.MoveSpeed = Sosig.SosigMoveSpeed.Running;
@@ -146,7 +149,9 @@ namespace PrineRen
                         {
                             if (torso.Count >= 0)
                             {
+                                // The next entry moves into this index, so it is read next.
                                 this.torso.Remove(torso[i]);
+                                i--;
                             }
                         }
                     }
@@ -158,6 +163,7 @@ namespace PrineRen
                 {
                     for (int i = 0; i < torso.Count; i++)
                     {
+                        if (torso[i] == null) { torso.Remove(torso[i]); i--; continue; }
                         fakeSosig[i].SetActive(false);
                         isStoped[i] = false;
 
@@ -211,7 +217,9 @@ namespace PrineRen
                         {
                             if (torso.Count >= 0)
                             {
+                                // The next entry moves into this index, so it is read next.
                                 this.torso.Remove(torso[i]);
+                                i--;
                             }
                         }
                     }

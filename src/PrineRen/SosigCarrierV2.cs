@@ -74,7 +74,10 @@ namespace PrineRen
 		
 		void LoadSosigs(){
 			for(int i = 0; i < torso.Count; i++){
-				torso[i].S.BodyState = Sosig.SosigBodyState.Alive;
+				// A destroyed entry is dropped before anything is read from it, and a dead sosig is
+				// not revived, so the check below can drop it.
+				if(torso[i] == null){ torso.Remove(torso[i]); i--; continue; }
+				if(torso[i].S.BodyState != Sosig.SosigBodyState.Dead) torso[i].S.BodyState = Sosig.SosigBodyState.Alive;
 				torso[i].S.SetCurrentOrder(Sosig.SosigOrder.GuardPoint);
 				torso[i].S.SetMovementSpeed(Sosig.SosigMoveSpeed.Running);
 				torso[i].S.MoveSpeed = Sosig.SosigMoveSpeed.Running;
@@ -133,6 +136,7 @@ namespace PrineRen
 				if(torso[i] == null || torso[i].S.BodyState == Sosig.SosigBodyState.Dead){
 					if(torso.Count >= 0){
 						torso.Remove(torso[i]);
+						i--;
 					}
 				}
 			}
@@ -142,6 +146,7 @@ namespace PrineRen
 		IEnumerator UnloadSosigs(){
 			isUnloading = true;
 			for(int i = 0; i < torso.Count; i++){
+				if(torso[i] == null){ torso.Remove(torso[i]); i--; continue; }
 				fakeSosig[i].SetActive(false);
 				Vector3 sosigTorsoPos = GetValidNavPosition(enterPoint.position);
 				torso[i].S.Agent.SetDestination(sosigTorsoPos);
@@ -191,13 +196,15 @@ namespace PrineRen
 				if(torso[i] == null || torso[i].S.BodyState == Sosig.SosigBodyState.Dead){
 					if(torso.Count >= 0){
 						torso.Remove(torso[i]);
+						i--;
 					}
 				}
 				else{
 					yield return new WaitForSeconds(3f);
-					isUnloading = false;
 				}
 			}
+			// Loading stays blocked until every listed sosig is out.
+			isUnloading = false;
 		}
 		
 		void Update()
@@ -207,7 +214,8 @@ namespace PrineRen
 					if(isUnloading || torso.Count <= 0) return;
 					LoadSosigs();
 				}
-				if(hingeToggle.transform.localEulerAngles.x > 45f){
+				// One unload runs at a time.
+				if(hingeToggle.transform.localEulerAngles.x > 45f && !isUnloading){
 					StartCoroutine(UnloadSosigs());
 				}
 			}

@@ -61,49 +61,60 @@ namespace PrineRen
 		}
 		
 		public void Unload(){
-			fakeSosig[0].SetActive(false);
-			isStoped[0] = false;
-			if(isSet[0] == false){
-				Vector3 sosigTorsoPos = GetValidNavPosition(poses[0].position);
-				torso[0].S.transform.position = sosigTorsoPos;
-				UnityEngine.Object.Destroy(torso[0].S.Links[0].gameObject.GetComponent<FixedJoint>());
-				UnityEngine.Object.Destroy(torso[0].S.Links[1].gameObject.GetComponent<FixedJoint>());
-				UnityEngine.Object.Destroy(torso[0].S.Links[2].gameObject.GetComponent<FixedJoint>());
-				UnityEngine.Object.Destroy(torso[0].S.Links[3].gameObject.GetComponent<FixedJoint>());
-				isSet[0] = true;
+			// Each call releases the last listed sosig that is still stowed, so every stowed one
+			// comes out in turn with its own fake, joints and weapons; once none is left the
+			// repeat is cancelled.
+			int i = torso.Count - 1;
+			while(i >= 0 && isSet[i]){
+				i--;
 			}
-			torso[0].S.Agent.enabled = true;
-			torso[0].S.transform.parent = null;
-			torso[0].S.gameObject.SetActive(true);
-			torso[0].S.Links[0].gameObject.SetActive(true);
-			torso[0].S.Links[1].gameObject.SetActive(true);
-			torso[0].S.Links[2].gameObject.SetActive(true);
-			torso[0].S.Links[3].gameObject.SetActive(true);
-			torso[0].S.Links[0].gameObject.transform.parent = null;
-			torso[0].S.Links[1].gameObject.transform.parent = null;
-			torso[0].S.Links[2].gameObject.transform.parent = null;
-			torso[0].S.Links[3].gameObject.transform.parent = null;
-			if(sosigW1[0] != null){
-				sosigW1[0].gameObject.transform.parent = null;
-				sosigW1[0].gameObject.SetActive(true);
+			if(i < 0){
+				CancelInvoke("Unload");
+				return;
 			}
-			if(sosigW2[0] != null){
-				sosigW2[0].gameObject.transform.parent = null;
-				sosigW2[0].gameObject.SetActive(true);
+			fakeSosig[i].SetActive(false);
+			isStoped[i] = false;
+			if(isSet[i] == false){
+				Vector3 sosigTorsoPos = GetValidNavPosition(poses[i].position);
+				torso[i].S.transform.position = sosigTorsoPos;
+				UnityEngine.Object.Destroy(torso[i].S.Links[0].gameObject.GetComponent<FixedJoint>());
+				UnityEngine.Object.Destroy(torso[i].S.Links[1].gameObject.GetComponent<FixedJoint>());
+				UnityEngine.Object.Destroy(torso[i].S.Links[2].gameObject.GetComponent<FixedJoint>());
+				UnityEngine.Object.Destroy(torso[i].S.Links[3].gameObject.GetComponent<FixedJoint>());
+				isSet[i] = true;
 			}
-			if(sosigW3[0] != null){
-				sosigW3[0].gameObject.transform.parent = null;
-				sosigW3[0].gameObject.SetActive(true);
+			torso[i].S.Agent.enabled = true;
+			torso[i].S.transform.parent = null;
+			torso[i].S.gameObject.SetActive(true);
+			torso[i].S.Links[0].gameObject.SetActive(true);
+			torso[i].S.Links[1].gameObject.SetActive(true);
+			torso[i].S.Links[2].gameObject.SetActive(true);
+			torso[i].S.Links[3].gameObject.SetActive(true);
+			torso[i].S.Links[0].gameObject.transform.parent = null;
+			torso[i].S.Links[1].gameObject.transform.parent = null;
+			torso[i].S.Links[2].gameObject.transform.parent = null;
+			torso[i].S.Links[3].gameObject.transform.parent = null;
+			if(sosigW1[i] != null){
+				sosigW1[i].gameObject.transform.parent = null;
+				sosigW1[i].gameObject.SetActive(true);
 			}
-			if(sosigW4[0] != null){
-				sosigW4[0].gameObject.transform.parent = null;
-				sosigW4[0].gameObject.SetActive(true);
+			if(sosigW2[i] != null){
+				sosigW2[i].gameObject.transform.parent = null;
+				sosigW2[i].gameObject.SetActive(true);
+			}
+			if(sosigW3[i] != null){
+				sosigW3[i].gameObject.transform.parent = null;
+				sosigW3[i].gameObject.SetActive(true);
+			}
+			if(sosigW4[i] != null){
+				sosigW4[i].gameObject.transform.parent = null;
+				sosigW4[i].gameObject.SetActive(true);
 			}
 				
-			torso[0].S.SetCurrentOrder(Sosig.SosigOrder.Release);
-			if(torso[0] == null || torso[0].S.BodyState == Sosig.SosigBodyState.Dead){
+			torso[i].S.SetCurrentOrder(Sosig.SosigOrder.Release);
+			if(torso[i] == null || torso[i].S.BodyState == Sosig.SosigBodyState.Dead){
 				if(torso.Count >= 0){
-					torso.Remove(torso[0]);
+					torso.Remove(torso[i]);
 				}
 			}
 		}
@@ -113,7 +124,10 @@ namespace PrineRen
 			if(hingeDoor.transform.localEulerAngles.x > 45f){
 				if(hingeToggle.transform.localEulerAngles.x < 45f){
 					for(int i = 0; i < torso.Count; i++){
-						torso[i].S.BodyState = Sosig.SosigBodyState.Alive;
+						// A destroyed entry is dropped before anything is read from it, and a dead
+						// sosig is not revived, so the check below can drop it.
+						if(torso[i] == null){ torso.Remove(torso[i]); i--; continue; }
+						if(torso[i].S.BodyState != Sosig.SosigBodyState.Dead) torso[i].S.BodyState = Sosig.SosigBodyState.Alive;
 						torso[i].S.SetCurrentOrder(Sosig.SosigOrder.GuardPoint);
 						torso[i].S.SetMovementSpeed(Sosig.SosigMoveSpeed.Running);
 						torso[i].S.MoveSpeed = Sosig.SosigMoveSpeed.Running;
@@ -168,12 +182,13 @@ namespace PrineRen
 						if(torso[i] == null || torso[i].S.BodyState == Sosig.SosigBodyState.Dead){
 							if(torso.Count >= 0){
 								torso.Remove(torso[i]);
+								i--;
 							}
 						}
 					}
 				}
 				if(hingeToggle.transform.localEulerAngles.x > 45f){
-					if(torso.Count > 0){
+					if(torso.Count > 0 && !IsInvoking("Unload")){
 						InvokeRepeating("Unload", 1f, 1f);
 					}
 				}

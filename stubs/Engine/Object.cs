@@ -166,5 +166,7 @@ namespace UnityEngine
 			return co;
 		}
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => invokes.Add((methodName, Time.time + time, repeatRate));
+		public bool IsInvoking(string methodName) => invokes.Exists(i => i.method == methodName);
+		public void CancelInvoke(string methodName) => invokes.RemoveAll(i => i.method == methodName);
 	}
 }
