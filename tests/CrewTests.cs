@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using FistVR;
 using PrineRen;
 using UnityEngine;
@@ -28,6 +27,18 @@ public class CrewTests : Scene
 		Assert.True(GM.CurrentPlayerBody.Torso.gameObject.activeSelf);
 		Assert.Equal(new Vector3(5f, 0f, 0f), mm.transform.position);
 		Assert.Empty(AircraftSeat.currentSeat);
+		var other = Wire<AircraftSeat>();
+		c.SimpleInteraction(mm.Hands[0]);
+		Frames();
+		other.SimpleInteraction(mm.Hands[0]);
+		Frames();
+		Assert.False(c.is_inseat);
+		Assert.True(other.is_inseat);
+		Object.Destroy(other.gameObject);
+		Frames();
+		Assert.Null(mm.transform.parent);
+		Assert.Empty(AircraftSeat.currentSeat);
+		Assert.Equal(SimulationOptions.GravityMode.Realistic, GM.Options.SimulationOptions.PlayerGravityMode);
 	}
 
 	[Fact]
@@ -75,6 +86,18 @@ public class CrewTests : Scene
 		Assert.Equal(FVRMovementManager.MovementMode.Teleport, GM.Options.MovementOptions.CurrentMovementMode);
 		Assert.Equal(SimulationOptions.GravityMode.Realistic, GM.Options.SimulationOptions.PlayerGravityMode);
 		Assert.Null(mm.transform.parent);
+		var other = JetPack(mm);
+		c.SimpleInteraction(mm.Hands[0]);
+		Frames();
+		other.SimpleInteraction(mm.Hands[0]);
+		Frames(2);
+		Assert.False(c.is_inseat);
+		Assert.Same(other.SitPos.transform, mm.transform.parent);
+		other.SimpleInteraction(mm.Hands[0]);
+		Assert.Equal(SimulationOptions.GravityMode.Realistic, GM.Options.SimulationOptions.PlayerGravityMode);
+		Object.Destroy(c.gameObject);
+		Frames();
+		Assert.True(c.gripl == null && c.gripr == null);
 	}
 
 	[Fact]
@@ -496,6 +519,7 @@ public class CrewTests : Scene
 		Assert.Null(kept.transform.parent);
 		Hold(loose.GetComponent<FVRPhysicalObject>(), mm.Hands[1]);
 		c.SendMessage("OnTriggerExit", loose);
+		Assert.Null(loose.transform.parent);
 		Assert.False(loose.attachedRigidbody.isKinematic);
 		Assert.True(loose.attachedRigidbody.useGravity);
 	}

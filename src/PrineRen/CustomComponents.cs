@@ -552,7 +552,12 @@ namespace PrineRen
 			{
 				if (currentSeat.ContainsKey(hand))
 				{
-					currentSeat[hand].RemoveHand();
+					// The old seat lets the player out as a second press would, so it stops
+					// counting as occupied and its saved gravity is spent.
+					AircraftSeat old = currentSeat[hand];
+					old.RemoveHand();
+					old.is_inseat = false;
+					old.stored = false;
 				}
 				currentSeat.Add(hand, this);
 				if (!stored)
@@ -868,11 +873,15 @@ namespace PrineRen
 			}
 		}
 		/// <summary>
-		/// When the seat object is destroyed, restores the torso, quickbelt items, saved gravity
-		/// mode and an upright rig.
+		/// When the seat object is destroyed, lets a seated player out, then restores the torso,
+		/// quickbelt items, the gravity mode it saved and an upright rig.
 		/// </summary>
 		public void OnDestroy()
         {
+			if (hand != null)
+			{
+				RemoveHand();
+			}
 			if (!spawned && DeleteSlots)
 			{
 				slots = GM.CurrentPlayerBody.Torso.GetComponentsInChildren<FVRQuickBeltSlot>();
@@ -892,7 +901,11 @@ namespace PrineRen
 			{
 				GM.CurrentPlayerBody.Torso.gameObject.SetActive(true);
 			}
-			GM.Options.SimulationOptions.PlayerGravityMode = StoredGravityMode1;
+			if (stored)
+			{
+				GM.Options.SimulationOptions.PlayerGravityMode = StoredGravityMode1;
+				stored = false;
+			}
 			is_inseat = false;
 			_playerMovement.transform.eulerAngles = new Vector3(0, _playerMovement.transform.eulerAngles.y, 0);
 		}

@@ -67,8 +67,10 @@ namespace PrineRen
                 Vector3 a = dam.point + dam.hitNormal * UnityEngine.Random.Range(0.002f, 0.008f);
                 // Only the blunt part of projectile damage counts; e.g. with _damageRequired at
                 // 100, four 25-point hits destroy it.
+                // Only the hit that crosses the threshold explodes, so hits later in the same
+                // frame spawn no second explosion.
                 _damageReceived += dam.Dam_Blunt;
-                if (_damageReceived >= _damageRequired)
+                if (_damageReceived >= _damageRequired && _damageReceived - dam.Dam_Blunt < _damageRequired)
                 {
                     Instantiate(explosion.GetGameObject(), Main.transform.position, Main.transform.rotation);
                     Destroy(Main.gameObject);

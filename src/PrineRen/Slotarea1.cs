@@ -36,7 +36,8 @@ namespace PrineRen
                 Rigidbody rb = gameObject.GetComponent<Rigidbody>();
                 if (rb != null)
                 {
-                    gameObject.transform.SetParent(parent.transform);
+                    // Carried out of the area, the item is let go of the carrier.
+                    gameObject.transform.SetParent(null);
                     rb.useGravity = true;
                     rb.isKinematic = false;
                 }

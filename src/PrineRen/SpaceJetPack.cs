@@ -77,7 +77,16 @@ namespace PrineRen {
                 // key, which Dictionary.Add rejects with an exception.
                 if (currentSeat.ContainsKey(hand))
                 {
-                    currentSeat[hand].RemoveHand();
+                    // The old seat lets the player out as leaving it would, so it stops holding
+                    // the rig and gives back the gravity it saved before this seat saves its own.
+                    SpaceJetPack old = currentSeat[hand];
+                    old.RemoveHand();
+                    old.is_inseat = false;
+                    if (old.stored)
+                    {
+                        GM.Options.SimulationOptions.PlayerGravityMode = old.StoredGravityMode1;
+                        old.stored = false;
+                    }
                 }
                 currentSeat.Add(hand, this);
                 this.hand = hand;
@@ -266,7 +275,7 @@ namespace PrineRen {
         /// </summary>
         public void RemoveHand()
         {
-            if (currentSeat.ContainsKey(hand))
+            if (hand != null && currentSeat.ContainsKey(hand))
             {
                 currentSeat.Remove(hand);
             }
@@ -286,7 +295,7 @@ namespace PrineRen {
         }
 
         /// <summary>
-        /// Destroying the seat runs the same release, restores the saved gravity mode and also
+        /// Destroying the seat runs the same release, restores the gravity mode it saved and also
         /// destroys the two grip objects.
         /// </summary>
         private void OnDestroy()
@@ -294,8 +303,12 @@ namespace PrineRen {
             this.RemoveHand();
             this._playerMovement.transform.eulerAngles = new Vector3(0, this._playerMovement.transform.eulerAngles.y, 0);
             this.is_inseat = false;
-            GM.Options.SimulationOptions.PlayerGravityMode = this.StoredGravityMode1;
-            Debug.Log("Gravity settings restored5");
+            if (this.stored)
+            {
+                GM.Options.SimulationOptions.PlayerGravityMode = this.StoredGravityMode1;
+                Debug.Log("Gravity settings restored5");
+                this.stored = false;
+            }
             Destroy(this.gripl);
             Destroy(this.gripr);
         }
