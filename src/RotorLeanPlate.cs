@@ -18,22 +18,24 @@ public class RotorLeanPlate : MonoBehaviour
 
 	private void Update()
 	{
+		// The lever is aimed first, then held within the limits on each allowed axis, read as
+		// signed angles so a small negative tilt stays near 0.
+		this.AxisLookAt(this.Lever.transform, Targ.transform.position, Vector3.forward);
 		if (Uplimit != 0f || Downlimit != 0)
 		{
 			if (haveX == true)
 			{
-				Lever.transform.localEulerAngles = new Vector3(Mathf.Clamp(Lever.transform.localEulerAngles.x, Downlimit, Uplimit), Lever.transform.localEulerAngles.y, Lever.transform.localEulerAngles.z);
+				Lever.transform.localEulerAngles = new Vector3(Mathf.Clamp(Mathf.DeltaAngle(0f, Lever.transform.localEulerAngles.x), Downlimit, Uplimit), Lever.transform.localEulerAngles.y, Lever.transform.localEulerAngles.z);
 			}
 			if (haveY == true)
 			{
-				Lever.transform.localEulerAngles = new Vector3(Lever.transform.localEulerAngles.x, Mathf.Clamp(Lever.transform.localEulerAngles.y, Downlimit, Uplimit), Lever.transform.localEulerAngles.z);
+				Lever.transform.localEulerAngles = new Vector3(Lever.transform.localEulerAngles.x, Mathf.Clamp(Mathf.DeltaAngle(0f, Lever.transform.localEulerAngles.y), Downlimit, Uplimit), Lever.transform.localEulerAngles.z);
 			}
 			if (haveZ == true)
 			{
-				Lever.transform.localEulerAngles = new Vector3(Lever.transform.localEulerAngles.x, Lever.transform.localEulerAngles.y, Mathf.Clamp(Lever.transform.localEulerAngles.z, Downlimit, Uplimit));
+				Lever.transform.localEulerAngles = new Vector3(Lever.transform.localEulerAngles.x, Lever.transform.localEulerAngles.y, Mathf.Clamp(Mathf.DeltaAngle(0f, Lever.transform.localEulerAngles.z), Downlimit, Uplimit));
 			}
 		}
-		this.AxisLookAt(this.Lever.transform, Targ.transform.position, Vector3.forward);
 	}
 
 	private void AxisLookAt(Transform tr_self, Vector3 lookPos, Vector3 directionAxis)
@@ -73,7 +75,7 @@ public class RotorLeanPlate : MonoBehaviour
 		{
 			if (Uplimit != 0f || Downlimit != 0f)
 			{
-				tr_self.localEulerAngles = new Vector3(Mathf.Clamp(tr_self.localEulerAngles.x, Downlimit, Uplimit), 0f, 0f);
+				tr_self.localEulerAngles = new Vector3(Mathf.Clamp(Mathf.DeltaAngle(0f, tr_self.localEulerAngles.x), Downlimit, Uplimit), 0f, 0f);
 			}
 			if (Uplimit == 0f && Downlimit == 0f)
 			{

@@ -52,6 +52,11 @@ public class CockpitTests : Scene
 		c.TargRPM = 5000f;
 		Frames();
 		Assert.Equal(2000f, c.TargRPM);
+		c.StartFailed = true;
+		c.cd = 0.01f;
+		c.ROT.angularVelocity.y = 0.5f;
+		Frames(2);
+		Assert.False(c.StartFailed);
 	}
 
 	[Fact]
@@ -156,10 +161,12 @@ public class CockpitTests : Scene
 		c.engineloopL.volume = c.engineloopR.volume = 1f;
 		Frames();
 		Assert.True(c.radar.enabled && c.pod.enabled && c.RR.enabled && c.throttlecol.enabled);
+		Assert.Equal(-5000f, c.L.angularVelocity.z);
 		Turn(c.enginestop.Flipsight, 60f);
 		Frames(150);
 		Assert.True(c.csEnd && c.engineloopR.volume < 0.9f);
 		Assert.False(c.radar.enabled || c.throttlecol.enabled || c.airconL.activeSelf);
+		Assert.InRange(c.L.angularVelocity.z, -5000f, 0f);
 	}
 
 	[Fact]
@@ -312,6 +319,13 @@ public class CockpitTests : Scene
 		Frames(2);
 		Assert.Equal(30f, c.Lever.transform.localEulerAngles.x, 2);
 		Assert.Equal(0f, c.Lever.transform.localEulerAngles.y, 2);
+		c.Downlimit = -20f;
+		c.Targ.transform.position = new Vector3(0f, Mathf.Tan(10f * Mathf.Deg2Rad), 1f);
+		Frames(2);
+		Assert.Equal(350f, c.Lever.transform.localEulerAngles.x, 2);
+		var yaw = Wire<RotorLeanPlate>(s => { s.haveY = true; s.Uplimit = 30f; s.Downlimit = -30f; s.Targ.transform.position = new Vector3(1f, 0f, 0.5f); });
+		Frames(2);
+		Assert.Equal(30f, yaw.Lever.transform.localEulerAngles.y, 2);
 	}
 
 	[Fact]
@@ -345,5 +359,9 @@ public class CockpitTests : Scene
 		Frames();
 		Assert.Null(mm.transform.parent);
 		Assert.True(c.crashed && !c.col.enabled);
+		var other = Obj("other vehicle");
+		mm.transform.SetParent(other.transform);
+		c.enabled = false;
+		Assert.Same(other.transform, mm.transform.parent);
 	}
 }

@@ -145,8 +145,10 @@ namespace PrineRen
         private void FixedUpdate()
         {
 
-            L.angularVelocity.z = enginelooprefL * -5000;
-            R.angularVelocity.z = enginelooprefR * -5000;
+            // The fans turn with each engine's loudness, so they run at full power and wind down
+            // forwards on shutdown.
+            L.angularVelocity.z = engineloopL.volume * -5000;
+            R.angularVelocity.z = engineloopR.volume * -5000;
 
             LG.transform.localEulerAngles = new Vector3(
                     0,

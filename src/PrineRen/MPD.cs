@@ -87,8 +87,12 @@ namespace PrineRen
 					this.swapped = false;
 				}
 			}
-			GM.CurrentMovementManager.gameObject.transform.SetParent(null);
-			GM.CurrentMovementManager.gameObject.transform.eulerAngles = new Vector3(0f, GM.CurrentMovementManager.gameObject.transform.eulerAngles.y, 0f);
+			// Only a rig riding this vehicle is let go; one riding another vehicle stays there.
+			if (GM.CurrentMovementManager.gameObject.transform.parent == base.gameObject.transform)
+			{
+				GM.CurrentMovementManager.gameObject.transform.SetParent(null);
+				GM.CurrentMovementManager.gameObject.transform.eulerAngles = new Vector3(0f, GM.CurrentMovementManager.gameObject.transform.eulerAngles.y, 0f);
+			}
 			this.col.enabled = false;
 			this.colsub.enabled = false;
 		}
@@ -108,8 +112,12 @@ namespace PrineRen
 					this.swapped = false;
 				}
 			}
-			GM.CurrentMovementManager.gameObject.transform.SetParent(null);
-			GM.CurrentMovementManager.gameObject.transform.eulerAngles = new Vector3(0f, GM.CurrentMovementManager.gameObject.transform.eulerAngles.y, 0f);
+			// Only a rig riding this vehicle is let go; one riding another vehicle stays there.
+			if (GM.CurrentMovementManager.gameObject.transform.parent == base.gameObject.transform)
+			{
+				GM.CurrentMovementManager.gameObject.transform.SetParent(null);
+				GM.CurrentMovementManager.gameObject.transform.eulerAngles = new Vector3(0f, GM.CurrentMovementManager.gameObject.transform.eulerAngles.y, 0f);
+			}
 			this.col.enabled = false;
 			this.colsub.enabled = false;
 		}

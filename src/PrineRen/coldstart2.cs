@@ -100,6 +100,7 @@ namespace PrineRen
         public float TargRPM = 0;
         public float Damp = 5;
         public float Yref;
+        private float YrefUp;
         public AR15HandleSightFlipper EngineSwitch;
         public AudioSource APUStart;
         public float cd = 50;
@@ -157,7 +158,7 @@ namespace PrineRen
 
             if (ROT.angularVelocity.y >= 500)
             {
-                PITCH = (ROT.angularVelocity.y - 250) / 1000f;
+                PITCH = Mathf.Clamp((ROT.angularVelocity.y - 250) / 1000f, 0.25f, 1f);
             }
             if(ROT.angularVelocity.y < 500)
             {
@@ -253,7 +254,7 @@ namespace PrineRen
 
                 if (APUStart.isPlaying == true && EngineLever.m_isLargeAperture == false && Engine.m_isLargeAperture == false)
                 {
-                    ROT.angularVelocity.y = Mathf.SmoothDamp(ROT.angularVelocity.y, LowCar, ref Yref, Damp);
+                    ROT.angularVelocity.y = Mathf.SmoothDamp(ROT.angularVelocity.y, LowCar, ref YrefUp, Damp);
                     ROTt.angularVelocity.y = ROT.angularVelocity.y;
                     isOn = true;
                 }
@@ -386,7 +387,8 @@ namespace PrineRen
                     ROTt.angularVelocity.y = ROT.angularVelocity.y;
                 }
 
-                if (cd <= 0 && ROT.angularVelocity.y == 0)
+                // The Lerp above only nears 0, so under 1 counts as stopped.
+                if (cd <= 0 && ROT.angularVelocity.y < 1f)
                 {
                     StartFailed = false;
                     cd = 75;

@@ -19,6 +19,7 @@ namespace PrineRen
         public float LowCar = 500;
         public float Damp = 5;
         public float Yref;
+        private float YrefUp;
         public AR15HandleSightFlipper EngineSwitch;
         public AudioSource APUStart;
         public float cd = 50;
@@ -97,7 +98,7 @@ namespace PrineRen
 
             if (APUStart.isPlaying == true && EngineLever.m_isLargeAperture == false && Engine.m_isLargeAperture == false)
             {
-                ROT.angularVelocity.y = Mathf.SmoothDamp(ROT.angularVelocity.y, LowCar, ref Yref, Damp);
+                ROT.angularVelocity.y = Mathf.SmoothDamp(ROT.angularVelocity.y, LowCar, ref YrefUp, Damp);
                 ROTt.angularVelocity.y = ROT.angularVelocity.y;
                 isOn = true;
             }

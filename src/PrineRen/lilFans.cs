@@ -45,6 +45,7 @@ namespace PrineRen
                 else if (fanstop == true)
                 {
                     fan.angularVelocity.y = 0;
+                    timef = 0;
                 }
             }
 
