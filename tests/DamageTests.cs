@@ -54,6 +54,11 @@ public class DamageTests : Scene
 		Obj("someone").tag = "Player";
 		Frames();
 		Assert.False(c.crashed);
+		Turn(c.engineswitch, 60f);
+		c.joint.currentForce = new Vector3(0f, 0f, -5f);
+		Frames();
+		Assert.True(c.crashed);
+		Assert.NotNull(GameObject.Find("TBSignal(Clone)"));
 	}
 
 	[Fact]
@@ -208,12 +213,14 @@ public class DamageTests : Scene
 		Frames(5);
 		Assert.InRange(c.RB.mass, 1000.1f, 3500f);
 		Assert.True(c.ssvr.enabled);
+		Assert.NotEqual(Vector3.zero, c.shake.transform.localPosition);
 		Frames(1500);
 		Assert.Equal(3500f, c.RB.mass, 0);
 		Turn(c.speedmeter, 0f, 10f);
 		Frames();
 		Assert.Equal(1000f, c.RB.mass);
 		Assert.False(c.ssvr.enabled);
+		Assert.Equal(Vector3.zero, c.shake.transform.localPosition);
 	}
 
 	static SelfDestruction Destruct() => Wire<SelfDestruction>(s =>
@@ -323,10 +330,16 @@ public class DamageTests : Scene
 		var target = body.AddComponent<Target>();
 		var fuel = body.AddComponent<FVRIgnitable>();
 		var part = Obj("part", body);
+		part.transform.localPosition = new Vector3(1f, 0f, 0f);
 		c.SendMessage("OnTriggerStay", part.AddComponent<BoxCollider>());
 		Assert.Equal(Damage.DamageClass.Fire, target.last.Class);
 		Assert.Equal(50f, target.last.Dam_Thermal);
 		Assert.Equal(Vector3.forward, target.last.hitNormal);
 		Assert.Equal(0.1f, fuel.IgnitionAmount, 4);
+		var loose = Obj("loose");
+		loose.transform.position = new Vector3(0f, 0f, -3f);
+		var plain = loose.AddComponent<Target>();
+		c.SendMessage("OnTriggerStay", loose.AddComponent<BoxCollider>());
+		Assert.Equal(new Vector3(0f, 0f, -1f), plain.last.hitNormal);
 	}
 }

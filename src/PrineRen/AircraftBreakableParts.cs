@@ -286,9 +286,10 @@ namespace PrineRen
                 readytocrash = true;
             }
 
-            if (tail != null && joint != null && readytocrash && joint.currentForce.x >= breakforce
-            || tail != null && joint != null && readytocrash && joint.currentForce.y >= breakforce
-            || tail != null && joint != null && readytocrash && joint.currentForce.z >= breakforce)
+            // A force along either direction of an axis counts.
+            if (tail != null && joint != null && readytocrash && Mathf.Abs(joint.currentForce.x) >= breakforce
+            || tail != null && joint != null && readytocrash && Mathf.Abs(joint.currentForce.y) >= breakforce
+            || tail != null && joint != null && readytocrash && Mathf.Abs(joint.currentForce.z) >= breakforce)
             {
                 if (!crashed)
                 {

@@ -23,6 +23,10 @@ namespace PrineRen
     {
         public float shakeAmount = 0.1f;
         public float shakeTime = 0.3f;
+        /// <summary>
+        /// The offset the last shaking call left on the transform, taken off again by the next call.
+        /// </summary>
+        private Vector3 offset;
         private void Start()
         {
         }
@@ -32,11 +36,13 @@ namespace PrineRen
         }
         /// <summary>
         /// Each axis draws its own value in [-shakeAmount, shakeAmount]; an amount of 0.1 and a
-        /// draw of 0.5 give 0.05. The position read at the start is written back before returning.
+        /// draw of 0.5 give 0.05. While shaking, the offset stays on the transform until the next
+        /// call, which shakes about the same rest position; without shake the rest position is
+        /// written back.
         /// </summary>
         public void ShakeCoroutine(Transform transform, ShakeDirection shakeDirection, float shakeAmount, bool shake)
         {
-            Vector3 originalPos = transform.localPosition;
+            Vector3 originalPos = transform.localPosition - offset;
 
             if(shake)
             {
@@ -58,9 +64,14 @@ namespace PrineRen
                         z = UnityEngine.Random.Range(-1f, 1f) * shakeAmount;
                     break;
                 }
-                transform.localPosition = originalPos + new Vector3(x, y, z);
+                offset = new Vector3(x, y, z);
+                transform.localPosition = originalPos + offset;
             }
-            transform.localPosition = originalPos;
+            else
+            {
+                offset = Vector3.zero;
+                transform.localPosition = originalPos;
+            }
         }
         public enum ShakeDirection
         {

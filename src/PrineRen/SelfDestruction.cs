@@ -101,7 +101,7 @@ namespace PrineRen
                     {
                         hitpoint.position = HitInfo.point;
                         hitpoint.eulerAngles = HitInfo.normal;
-                        Instantiate(Scrap.GetGameObject(), hitpoint.position, new Quaternion(HitInfo.normal.x, plane.gameObject.transform.rotation.y, HitInfo.normal.z, 1));
+                        Instantiate(Scrap.GetGameObject(), hitpoint.position, Quaternion.FromToRotation(Vector3.up, HitInfo.normal) * Quaternion.Euler(0f, plane.gameObject.transform.eulerAngles.y, 0f));
                         scrapped = true;
                     }
                 }

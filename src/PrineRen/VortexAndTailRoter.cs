@@ -38,8 +38,8 @@ namespace PrineRen
             // The speed needle reads back in 0..360; the mass and shake formulas take it signed,
             // so 355 counts as -5.
             float needle = Mathf.DeltaAngle(0f, this.speedmeter.transform.localEulerAngles.y);
-            // Every branch below sets ssvr.enabled again, so this crash setting can be overwritten
-            // in the same frame.
+            // The branches below switch ssvr off only while the tail is whole, so a crash keeps the
+            // screen shaking.
             if(this.tb.crashed)
             {
                 this.ssvr.enabled = true;
@@ -65,14 +65,14 @@ namespace PrineRen
             {
                 RB.mass = 1000;
                 this.shake.ShakeCoroutine(this.shake.gameObject.transform, ObjectShake.ShakeDirection.Both, 1.5f - (needle * 0.1f), false);
-                this.ssvr.enabled = false;
+                this.ssvr.enabled = this.tb.crashed;
             }
         }
         else
         {
             RB.mass = 1000;
             this.shake.ShakeCoroutine(this.shake.gameObject.transform, ObjectShake.ShakeDirection.Both, 1.5f - (needle * 0.1f), false);
-            this.ssvr.enabled = false;
+            this.ssvr.enabled = this.tb.crashed;
         }
         }
     }

@@ -30,13 +30,13 @@ namespace Sellelia
                 damage.Class = Damage.DamageClass.Fire;
                 damage.Dam_Thermal = ThermalDamage;
                 damage.Dam_TotalEnergetic = ThermalDamage;
-                // The hit point is the rigidbody's centre of mass converted to world space through
-                // the collider's transform.
-                damage.point = other.transform.TransformPoint(other.attachedRigidbody.centerOfMass);
+                // The hit point is the rigidbody's centre of mass in world space, or the collider's
+                // position when it has no rigidbody.
+                damage.point = other.attachedRigidbody != null ? other.attachedRigidbody.worldCenterOfMass : other.transform.position;
                 // hitNormal points from this area toward the object, and strikeDir points the
                 // opposite way.
-                damage.hitNormal = (other.transform.TransformPoint(other.attachedRigidbody.centerOfMass) - transform.position).normalized;
-                damage.strikeDir = (transform.position - other.transform.TransformPoint(other.attachedRigidbody.centerOfMass)).normalized;
+                damage.hitNormal = (damage.point - transform.position).normalized;
+                damage.strikeDir = (transform.position - damage.point).normalized;
                 iFVRDamageable.Damage(damage);
             }
 

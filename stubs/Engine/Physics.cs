@@ -38,6 +38,7 @@ namespace UnityEngine
 	{
 		public float mass = 1f, drag, angularDrag = 0.05f;
 		public Vector3 velocity, angularVelocity, centerOfMass;
+		public Vector3 worldCenterOfMass => transform.TransformPoint(centerOfMass);
 		public bool isKinematic, useGravity = true;
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
