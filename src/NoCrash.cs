@@ -15,7 +15,6 @@ using Object = System.Object;
 using ModularSoundFrammework;
 using UnityEngine.UI;
 using MonoMod;
-using FistVR;
 
 public class NoCrash : MonoBehaviour
 {

@@ -17,7 +17,6 @@ using Object = System.Object;
 using ModularSoundFrammework;
 using UnityEngine.UI;
 using MonoMod;
-using FistVR;
 
 namespace PrineRen
 {
