@@ -13,8 +13,6 @@ namespace PrineRen
 		public GameObject obj;
 		public float angularspeed = 0;
 		public GameObject gear;
-        public AngleWarning()
-        {}
 		void Start () {
 		
 		}

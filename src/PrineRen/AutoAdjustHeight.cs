@@ -13,8 +13,6 @@ namespace PrineRen
 		public GameObject headposref;
 		public GameObject seatheight;
 		public SpaceJetPack sjp;
-        public AutoAdjustHeight()
-        {}
 		void Start () {
 		}
 		

@@ -14,8 +14,6 @@ namespace PrineRen
 		public GameObject seatheight;
 		public AircraftSeat acs;
 		public float lasttime= 5;
-        public AutoAdjustHeight2()
-        {}
 		void Start () {
 		}
 		

@@ -10,8 +10,6 @@ namespace PrineRen
     {
 		public GameObject penref;
 		public GameObject decal;
-        public DrawingTool()
-        {}
 
 		private void OnTriggerStay(Collider other)
 		{

@@ -33,8 +33,6 @@ namespace PrineRen
 		/// state.
 		/// </summary>
 		public float objToHeadDistance = .1f;
-        public FPVDroneHMD()
-        { }
 		void OnTriggerStay( Collider other)
 		{
 			// Only one drone is bound at a time; the reference stays until that drone destroys

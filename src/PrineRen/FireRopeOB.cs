@@ -10,8 +10,6 @@ namespace PrineRen
     {
 		public OpenBoltReceiver gun;
 		public GameObject trigger;
-        public FireRopeOB()
-        {}
 		void Start () {
 		
 		}

@@ -11,8 +11,6 @@ namespace PrineRen
 {
     public class ParentPlayer : MonoBehaviour
     {
-        public ParentPlayer()
-        {}
         // Use this for initialization
         void Start () {
 		

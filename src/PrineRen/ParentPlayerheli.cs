@@ -11,8 +11,6 @@ namespace PrineRen
     public class ParentPlayerheli : MonoBehaviour
     {
 		public GameObject player;
-        public ParentPlayerheli()
-        {}
         // Use this for initialization
         void Start () {
 		

@@ -14,8 +14,6 @@ namespace PrineRen
 		public float X = 3;
 		public float Y = 2;
 		public bool up = true;
-        public RadarRot()
-        {}
 		void Start () {
 		
 		}

@@ -13,8 +13,6 @@ namespace PrineRen
 		public GameObject rot;
 		public bool speeched = false;
 		public bool reverse = false;
-        public RandomSpeech()
-        {}
 		void Start () {
 		
 		}

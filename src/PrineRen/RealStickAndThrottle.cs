@@ -30,8 +30,6 @@ namespace PrineRen
 		private GameObject anotherplayer;
 		public GameObject throttlespace;
 		public GameObject stickspace;
-        public RealStickAndThrottle()
-        {}
 		// Use this for initialization
 		void Start () {
 		

@@ -23,8 +23,6 @@ namespace PrineRen
 		float currentvel = 0;
 		public bool Left = false;
 		public bool Right = false;
-        public WheelSteerAndLaunch()
-        {}
 
 		void Start () {
 		

@@ -14,7 +14,5 @@ namespace PrineRen
 			aud.pitch = Mathf.Lerp(aud.pitch, 1.25f, 2f * Time.deltaTime);
 			aud.volume = Mathf.Lerp(aud.volume, 1f, 5f * Time.deltaTime);
 		}
-        public soundpitchFPV()
-        {}
 	}
 }
