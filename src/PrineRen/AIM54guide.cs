@@ -158,43 +158,43 @@ namespace PrineRen
 
         private SosigLink FindTarget()
         {
-            float num = EngageRange * Mathf.Tan(0.5f * EngageAngle * 0.017453292f);
-            Collider[] array = Physics.OverlapCapsule(FireArm.transform.position, FireArm.transform.position + FireArm.transform.forward * EngageRange, num, LatchingMask);
-            List<Rigidbody> list = new List<Rigidbody>();
-            for (int i = 0; i < array.Length; i++)
+            float radius = EngageRange * Mathf.Tan(0.5f * EngageAngle * Mathf.Deg2Rad);
+            Collider[] colliders = Physics.OverlapCapsule(FireArm.transform.position, FireArm.transform.position + FireArm.transform.forward * EngageRange, radius, LatchingMask);
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            for (int i = 0; i < colliders.Length; i++)
             {
-                if (array[i].attachedRigidbody != null && !list.Contains(array[i].attachedRigidbody))
+                if (colliders[i].attachedRigidbody != null && !bodies.Contains(colliders[i].attachedRigidbody))
                 {
-                    list.Add(array[i].attachedRigidbody);
+                    bodies.Add(colliders[i].attachedRigidbody);
                 }
             }
-            SosigLink sosigLink = null;
-            float num2 = EngageAngle;
-            for (int j = 0; j < list.Count; j++)
+            SosigLink result = null;
+            float maxAngle = EngageAngle;
+            for (int j = 0; j < bodies.Count; j++)
             {
-                SosigLink component = list[j].GetComponent<SosigLink>();
-                if (component != null && component.S.BodyState != Sosig.SosigBodyState.Dead)
+                SosigLink link = bodies[j].GetComponent<SosigLink>();
+                if (link != null && link.S.BodyState != Sosig.SosigBodyState.Dead)
                 {
-                    Vector3 from = list[j].transform.position - FireArm.transform.position;
-                    float num3 = Vector3.Angle(from, FireArm.transform.forward);
-                    Sosig s = component.S;
-                    SosigLink sosigLink2;
-                    if (num3 <= PrecisionAngle)
+                    Vector3 from = bodies[j].transform.position - FireArm.transform.position;
+                    float angle = Vector3.Angle(from, FireArm.transform.forward);
+                    Sosig s = link.S;
+                    SosigLink sosigLinkCenterMass;
+                    if (angle <= PrecisionAngle)
                     {
-                        sosigLink2 = s.Links[0];
+                        sosigLinkCenterMass = s.Links[0];
                     }
                     else
                     {
-                        sosigLink2 = s.Links[1];
+                        sosigLinkCenterMass = s.Links[1];
                     }
-                    if (num3 < num2 && !Physics.Linecast(FireArm.transform.position, sosigLink2.transform.position, BlockingMask, QueryTriggerInteraction.Ignore))
+                    if (angle < maxAngle && !Physics.Linecast(FireArm.transform.position, sosigLinkCenterMass.transform.position, BlockingMask, QueryTriggerInteraction.Ignore))
                     {
-                        sosigLink = sosigLink2;
-                        num2 = num3;
+                        result = sosigLinkCenterMass;
+                        maxAngle = angle;
                     }
                 }
             }
-            return sosigLink;
+            return result;
         }
 
         private void OnDestroy()

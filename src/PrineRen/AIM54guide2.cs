@@ -370,40 +370,40 @@ namespace PrineRen
             // The capsule radius is the cone's half-width at full range: 15 × tan(22.5°) ≈ 6.2
             // with the default range of 15 and angle of 45.
             float radius = EngageRange * Mathf.Tan(0.5f * EngageAngle * Mathf.Deg2Rad);
-            Collider[] array = Physics.OverlapCapsule(FireArm.transform.position, FireArm.transform.position + FireArm.transform.forward * EngageRange, radius, LatchingMask);
+            Collider[] colliders = Physics.OverlapCapsule(FireArm.transform.position, FireArm.transform.position + FireArm.transform.forward * EngageRange, radius, LatchingMask);
 
-            List<Rigidbody> list = new List<Rigidbody>();
-            for (int i = 0; i < array.Length; i++)
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            for (int i = 0; i < colliders.Length; i++)
             {
                 // Rigidbodies are deduplicated so that a body with several colliders is judged
                 // only once.
-                if (((array[i].attachedRigidbody != null) && !list.Contains(array[i].attachedRigidbody)))
+                if (colliders[i].attachedRigidbody != null && !bodies.Contains(colliders[i].attachedRigidbody))
                 {
-                    list.Add(array[i].attachedRigidbody);
+                    bodies.Add(colliders[i].attachedRigidbody);
                 }
-            };
+            }
 
             SosigLink result = null;
             // maxAngle starts at EngageAngle and shrinks to each accepted angle. Later candidates
             // must therefore be strictly nearer the axis, and on a tie the earlier one stays.
             float maxAngle = this.EngageAngle;
 
-            for (int j = 0; j < list.Count; j++)
+            for (int j = 0; j < bodies.Count; j++)
             {
-                SosigLink component = list[j].GetComponent<SosigLink>();
-                if (component != null && component.S.BodyState != Sosig.SosigBodyState.Dead)
+                SosigLink link = bodies[j].GetComponent<SosigLink>();
+                if (link != null && link.S.BodyState != Sosig.SosigBodyState.Dead)
                 {
 
-                    Vector3 from = list[j].transform.position - FireArm.transform.position;
-                    float num3 = Vector3.Angle(from, FireArm.transform.forward);
+                    Vector3 from = bodies[j].transform.position - FireArm.transform.position;
+                    float angle = Vector3.Angle(from, FireArm.transform.forward);
 
 
                     SosigLink sosigLinkCenterMass;
-                    Sosig s = component.S;
+                    Sosig s = link.S;
                     // Within PrecisionAngle the aim goes to Links[0]; otherwise it goes to
                     // Links[1]. The angle is measured to the rigidbody, but the sight check uses
                     // the chosen link.
-                    if (num3 <= this.PrecisionAngle)
+                    if (angle <= this.PrecisionAngle)
                     {
                         sosigLinkCenterMass = s.Links[0];
                     }
@@ -414,10 +414,10 @@ namespace PrineRen
                     {
                         // Linecast against BlockingMask ignores triggers. Any hit means the view
                         // is blocked and the candidate is skipped.
-                        if (num3 < maxAngle && !Physics.Linecast(FireArm.transform.position, sosigLinkCenterMass.transform.position, BlockingMask, QueryTriggerInteraction.Ignore))
+                        if (angle < maxAngle && !Physics.Linecast(FireArm.transform.position, sosigLinkCenterMass.transform.position, BlockingMask, QueryTriggerInteraction.Ignore))
                         {
                             result = sosigLinkCenterMass;
-                            maxAngle = num3;
+                            maxAngle = angle;
                         }
                     }
                 }
@@ -434,49 +434,49 @@ namespace PrineRen
         private GameObject FindEnemy()
         {
             float radius = EngageRange * Mathf.Tan(0.5f * EngageAngle * Mathf.Deg2Rad);
-            Collider[] array = Physics.OverlapCapsule(FireArm.transform.position, FireArm.transform.position + FireArm.transform.forward * EngageRange, radius, LatchingMask);
+            Collider[] colliders = Physics.OverlapCapsule(FireArm.transform.position, FireArm.transform.position + FireArm.transform.forward * EngageRange, radius, LatchingMask);
 
-            List<Rigidbody> list = new List<Rigidbody>();
-            for (int i = 0; i < array.Length; i++)
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            for (int i = 0; i < colliders.Length; i++)
             {
-                if (((array[i].attachedRigidbody != null) && !list.Contains(array[i].attachedRigidbody)))
+                if (colliders[i].attachedRigidbody != null && !bodies.Contains(colliders[i].attachedRigidbody))
                 {
-                    list.Add(array[i].attachedRigidbody);
+                    bodies.Add(colliders[i].attachedRigidbody);
                 }
-            };
+            }
 
             GameObject result = null;
             float maxAngle = this.EngageAngle;
 
-            for (int j = 0; j < list.Count; j++)
+            for (int j = 0; j < bodies.Count; j++)
             {
-                string name = list[j].gameObject.name;
-                if (!datalink.Contains(list[j].gameObject))
+                string name = bodies[j].gameObject.name;
+                if (!datalink.Contains(bodies[j].gameObject))
                 {
                     if ((name != null) && (name == this.enemyname))
                     {
-                        Vector3 from = list[j].transform.position - FireArm.transform.position;
-                        float num3 = Vector3.Angle(from, FireArm.transform.forward);
-                        GameObject gameObjectC;
+                        Vector3 from = bodies[j].transform.position - FireArm.transform.position;
+                        float angle = Vector3.Angle(from, FireArm.transform.forward);
+                        GameObject candidate;
 
-                        if (num3 <= this.PrecisionAngle)
+                        if (angle <= this.PrecisionAngle)
                         {
-                            gameObjectC = list[j].gameObject;
+                            candidate = bodies[j].gameObject;
                         }
                         else
                         {
-                            gameObjectC = list[j].gameObject;
+                            candidate = bodies[j].gameObject;
                         }
 
-                        if (num3 < maxAngle && !Physics.Linecast(FireArm.transform.position, gameObjectC.transform.position, BlockingMask, QueryTriggerInteraction.Ignore))
+                        if (angle < maxAngle && !Physics.Linecast(FireArm.transform.position, candidate.transform.position, BlockingMask, QueryTriggerInteraction.Ignore))
                         {
 
-                            result = gameObjectC;
+                            result = candidate;
                             // Every candidate that beats the current best is added to datalink,
                             // including ones later replaced by a nearer one. All of them are
                             // skipped by later searches.
-                            datalink.Add(gameObjectC);
-                            maxAngle = num3;
+                            datalink.Add(candidate);
+                            maxAngle = angle;
                         }
                     }
                 }
