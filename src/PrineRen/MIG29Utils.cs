@@ -78,7 +78,7 @@ namespace PrineRen
 			targ.transform.localPosition = new Vector3(0f, 0f, AltWarnSystem.airspeed.transform.localEulerAngles.y * 0.5f);
 			cloud.SetColor("_Color", new Color(1f, 1f, 1f, cl));
 			num += 100f * Time.deltaTime;
-			if (num > (float)maxnum)
+			if (num > maxnum)
 			{
 				num = 0f;
 			}
@@ -95,69 +95,69 @@ namespace PrineRen
 			{
 				if (!CheckGear.activeInHierarchy && !OverG.activeInHierarchy && !MinSpeed.activeInHierarchy && !MaxAOA.activeInHierarchy)
 				{
-					AltWarn.SetActive(value: true);
+					AltWarn.SetActive(true);
 				}
 				else if (CheckGear.activeInHierarchy || OverG.activeInHierarchy || MinSpeed.activeInHierarchy || MaxAOA.activeInHierarchy)
 				{
-					AltWarn.SetActive(value: false);
+					AltWarn.SetActive(false);
 				}
 			}
 			else if (AltWarnSystem.gear.transform.localEulerAngles.x > 45f)
 			{
-				AltWarn.SetActive(value: false);
+				AltWarn.SetActive(false);
 			}
 			if (gearlever.transform.localEulerAngles.x > 20f && AltWarnSystem.airspeed.transform.localEulerAngles.y >= 120f && AltWarnSystem.gear.transform.localEulerAngles.x <= 45f)
 			{
 				if (!OverG.activeInHierarchy && !MinSpeed.activeInHierarchy && !MaxAOA.activeInHierarchy)
 				{
-					CheckGear.SetActive(value: true);
+					CheckGear.SetActive(true);
 				}
 				else if (OverG.activeInHierarchy || MinSpeed.activeInHierarchy || MaxAOA.activeInHierarchy)
 				{
-					CheckGear.SetActive(value: false);
+					CheckGear.SetActive(false);
 				}
 			}
 			else if (gearlever.transform.localEulerAngles.x < 20f || AltWarnSystem.airspeed.transform.localEulerAngles.y < 120f || AltWarnSystem.gear.transform.localEulerAngles.x > 45f)
 			{
-				CheckGear.SetActive(value: false);
+				CheckGear.SetActive(false);
 			}
 			if (AltWarnSystem.airspeed.transform.localEulerAngles.y < 120f && AltWarnSystem.gear.transform.localEulerAngles.x > 45f)
 			{
 				if (!OverG.activeInHierarchy && !MaxAOA.activeInHierarchy)
 				{
-					MinSpeed.SetActive(value: true);
+					MinSpeed.SetActive(true);
 				}
 				else if (OverG.activeInHierarchy || MaxAOA.activeInHierarchy)
 				{
-					MinSpeed.SetActive(value: false);
+					MinSpeed.SetActive(false);
 				}
 			}
 			else if (AltWarnSystem.airspeed.transform.localEulerAngles.y >= 120f || AltWarnSystem.gear.transform.localEulerAngles.x <= 45f)
 			{
-				MinSpeed.SetActive(value: false);
+				MinSpeed.SetActive(false);
 			}
 			if (AOA.transform.localEulerAngles.x >= 0.5f * maxAOAvalue && AltWarnSystem.airspeed.transform.localEulerAngles.y >= 120f)
 			{
 				if (!MaxAOA.activeInHierarchy)
 				{
-					OverG.SetActive(value: true);
+					OverG.SetActive(true);
 				}
 				else if (MaxAOA.activeInHierarchy)
 				{
-					OverG.SetActive(value: false);
+					OverG.SetActive(false);
 				}
 			}
 			else if (AOA.transform.localEulerAngles.x < 0.5f * maxAOAvalue || AltWarnSystem.airspeed.transform.localEulerAngles.y < 120f)
 			{
-				OverG.SetActive(value: false);
+				OverG.SetActive(false);
 			}
 			if (AOA.transform.localEulerAngles.x >= maxAOAvalue)
 			{
-				MaxAOA.SetActive(value: true);
+				MaxAOA.SetActive(true);
 			}
 			else if (AOA.transform.localEulerAngles.x < maxAOAvalue)
 			{
-				MaxAOA.SetActive(value: false);
+				MaxAOA.SetActive(false);
 			}
 			if (throttle.m_hand != null)
 			{
@@ -199,9 +199,9 @@ namespace PrineRen
 			{
 				wM.steerAngle = maxangle;
 			}
-			if (wM.steerAngle < 0f - maxangle)
+			if (wM.steerAngle < -maxangle)
 			{
-				wM.steerAngle = 0f - maxangle;
+				wM.steerAngle = -maxangle;
 			}
 			wl.motorTorque = 10f * thrstick.transform.localEulerAngles.z;
 			wr.motorTorque = 10f * thrstick.transform.localEulerAngles.z;
