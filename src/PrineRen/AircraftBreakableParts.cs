@@ -76,7 +76,6 @@ namespace PrineRen
                 {
                     PthrottleObj.transform.eulerAngles = new Vector3(0, 0, 0);
                 }
-                ;
                 throttle.transform.localEulerAngles = new Vector3(0, 0, 0);
             }
             if (engineswitch.transform.localEulerAngles.x > 45)
@@ -88,7 +87,6 @@ namespace PrineRen
                     {
                         PthrottleObj.transform.eulerAngles = new Vector3(0, 0, 6);
                     }
-                    ;
                     throttle.transform.localEulerAngles = new Vector3(0, 0, 6);
                     startup = true;
                 }
@@ -108,12 +106,10 @@ namespace PrineRen
                     {
                         throttlemove = 0.25f;
                     }
-                    ;
                     if (throttlemove < 0.03f)
                     {
                         throttlemove = 0.03f;
                     }
-                    ;
 
                     if (PthrottleObj != null)
                     {
