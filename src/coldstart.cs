@@ -393,7 +393,8 @@ public class coldstart : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		if (!(this.nextframe = !this.nextframe))
+		this.nextframe = !this.nextframe;
+		if (!this.nextframe)
 		{
 			if (battery_rot.transform.localEulerAngles.x < 45f)
 			{
