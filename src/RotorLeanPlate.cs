@@ -40,12 +40,12 @@ public class RotorLeanPlate : MonoBehaviour
 
 	private void AxisLookAt(Transform tr_self, Vector3 lookPos, Vector3 directionAxis)
 	{
-		Quaternion rotation = tr_self.rotation;
-		Vector3 from = lookPos - tr_self.position;
-		Vector3 vector = tr_self.rotation * directionAxis;
-		Vector3 axis = Vector3.Cross(vector, from).normalized;
-		float angle = Vector3.Angle(vector, from);
-		tr_self.rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+		Quaternion preRotation = tr_self.rotation;
+		Vector3 dir = lookPos - tr_self.position;
+		Vector3 nowDir = tr_self.rotation * directionAxis;
+		Vector3 axis = Vector3.Cross(nowDir, dir).normalized;
+		float angle = Vector3.Angle(nowDir, dir);
+		tr_self.rotation = Quaternion.AngleAxis(angle, axis) * preRotation;
 		if (haveX == true && haveY == true && haveZ == true)
 		{
 			tr_self.localEulerAngles = new Vector3(tr_self.localEulerAngles.x, tr_self.localEulerAngles.y, tr_self.localEulerAngles.z);
