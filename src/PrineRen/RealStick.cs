@@ -70,12 +70,12 @@ namespace PrineRen
 
 		private void FixedUpdate()
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("Player");
-			foreach (GameObject gameObject in array)
+			GameObject[] objects = GameObject.FindGameObjectsWithTag("Player");
+			foreach (GameObject obj in objects)
 			{
-				if (gameObject.name == this.StickName)
+				if (obj.name == this.StickName)
 				{
-					this.PstickObj = gameObject;
+					this.PstickObj = obj;
 				}
 			}
 			if (this.stickobj.m_isHeld)
