@@ -11,15 +11,15 @@ namespace PrineRen
 
         private void OnTriggerStay(Collider other)
         {
-            GameObject gameObject = other.gameObject;
-            var go = gameObject.GetComponent<FVRPhysicalObject>();
+            GameObject item = other.gameObject;
+            var physicalObject = item.GetComponent<FVRPhysicalObject>();
 
-            if (go != null && gameObject != parent && go.m_isHeld == false && go.m_quickbeltSlot == null && gameObject.gameObject.name != Exception)
+            if (physicalObject != null && item != parent && physicalObject.m_isHeld == false && physicalObject.m_quickbeltSlot == null && item.name != Exception)
             {
-                Rigidbody rb = gameObject.GetComponent<Rigidbody>();
+                Rigidbody rb = item.GetComponent<Rigidbody>();
                 if (rb != null)
                 {
-                    gameObject.transform.SetParent(parent.transform);
+                    item.transform.SetParent(parent.transform);
                     rb.useGravity = false;
                     rb.isKinematic = true;
                 }
@@ -28,16 +28,16 @@ namespace PrineRen
 
         private void OnTriggerExit(Collider other)
         {
-            GameObject gameObject = other.gameObject;
-            var go = gameObject.GetComponent<FVRPhysicalObject>();
+            GameObject item = other.gameObject;
+            var physicalObject = item.GetComponent<FVRPhysicalObject>();
 
-            if (go != null && gameObject != parent && go.m_isHeld == true && go.m_quickbeltSlot == null && gameObject.gameObject.name != Exception)
+            if (physicalObject != null && item != parent && physicalObject.m_isHeld == true && physicalObject.m_quickbeltSlot == null && item.name != Exception)
             {
-                Rigidbody rb = gameObject.GetComponent<Rigidbody>();
+                Rigidbody rb = item.GetComponent<Rigidbody>();
                 if (rb != null)
                 {
                     // Carried out of the area, the item is let go of the carrier.
-                    gameObject.transform.SetParent(null);
+                    item.transform.SetParent(null);
                     rb.useGravity = true;
                     rb.isKinematic = false;
                 }
