@@ -18,13 +18,13 @@ namespace Sellelia
         {
             // The collider is checked first, then its rigidbody, so parts of a compound body still
             // reach the damageable on the body.
-            IFVRDamageable iFVRDamageable = other.GetComponent<IFVRDamageable>();
-            if (iFVRDamageable == null && other.attachedRigidbody != null)
+            IFVRDamageable damageable = other.GetComponent<IFVRDamageable>();
+            if (damageable == null && other.attachedRigidbody != null)
             {
-                iFVRDamageable = other.attachedRigidbody.GetComponent<IFVRDamageable>();
+                damageable = other.attachedRigidbody.GetComponent<IFVRDamageable>();
 
             }
-            if (iFVRDamageable != null)
+            if (damageable != null)
             {
                 Damage damage = new Damage();
                 damage.Class = Damage.DamageClass.Fire;
@@ -37,19 +37,19 @@ namespace Sellelia
                 // opposite way.
                 damage.hitNormal = (damage.point - transform.position).normalized;
                 damage.strikeDir = (transform.position - damage.point).normalized;
-                iFVRDamageable.Damage(damage);
+                damageable.Damage(damage);
             }
 
-            FVRIgnitable fvrIgnitable = other.GetComponent<FVRIgnitable>();
-            if(fvrIgnitable == null && other.attachedRigidbody != null)
+            FVRIgnitable ignitable = other.GetComponent<FVRIgnitable>();
+            if(ignitable == null && other.attachedRigidbody != null)
             {
-                fvrIgnitable = other.attachedRigidbody.GetComponent<FVRIgnitable>();
+                ignitable = other.attachedRigidbody.GetComponent<FVRIgnitable>();
             }
 
-            if (fvrIgnitable != null)
+            if (ignitable != null)
             {
                 // With the default 50 damage, the ignite strength is 50 / 500 = 0.1.
-                FXM.Ignite(fvrIgnitable, ThermalDamage / 500f);
+                FXM.Ignite(ignitable, ThermalDamage / 500f);
             }
 
         }
