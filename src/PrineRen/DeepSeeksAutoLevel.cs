@@ -82,18 +82,18 @@ namespace PrineRen
         void StabilizeAngularMotion()
         {
             // Calculate pitch and roll adjustments using PID
-            Vector3 angularVelocity = rb.rotation.eulerAngles;
-            angularVelocity = new Vector3(
-                angularVelocity.x > 180 ? angularVelocity.x - 360 : angularVelocity.x,
-                angularVelocity.y > 180 ? angularVelocity.y - 360 : angularVelocity.y,
-                angularVelocity.z > 180 ? angularVelocity.z - 360 : angularVelocity.z
+            Vector3 attitude = rb.rotation.eulerAngles;
+            attitude = new Vector3(
+                attitude.x > 180 ? attitude.x - 360 : attitude.x,
+                attitude.y > 180 ? attitude.y - 360 : attitude.y,
+                attitude.z > 180 ? attitude.z - 360 : attitude.z
             );
-            Vector3 angularRadianVelocity = rb.angularVelocity * Mathf.Rad2Deg;
+            Vector3 angularVelocityDegrees = rb.angularVelocity * Mathf.Rad2Deg;
 
-            float pitchInput = pitchPID.Update(-angularVelocity.x, -angularRadianVelocity.x, Time.fixedDeltaTime);
+            float pitchInput = pitchPID.Update(-attitude.x, -angularVelocityDegrees.x, Time.fixedDeltaTime);
             UpdateCyclicX(pitchInput);
 
-            float rollInput = rollPID.Update(-angularVelocity.z, -angularRadianVelocity.z, Time.fixedDeltaTime);
+            float rollInput = rollPID.Update(-attitude.z, -angularVelocityDegrees.z, Time.fixedDeltaTime);
             UpdateCyclicY(rollInput);
         }
         void StabilizeAltitude()
