@@ -96,10 +96,10 @@ namespace PrineRen
         /// </summary>
         public Transform GetNearestGameObject(Transform player, List<SosigLink> objects)
         {
-            Transform transform = null;
+            Transform nearest = null;
             if ((objects.Count > 0) && (objects[0] != null))
             {
-                transform = objects[0].transform;
+                nearest = objects[0].transform;
                 //初期化のつもりでまずは比較対象を一つ目ののGameObjectに選ぶ
                 float distance = Vector3.Distance(player.position, objects[0].transform.position);
                 // ２つめ以降をループ処理で探す
@@ -109,11 +109,11 @@ namespace PrineRen
                     if (distance > distanceTemp)
                     {
                         distance = distanceTemp;
-                        transform = objects[i].transform;
+                        nearest = objects[i].transform;
                     }
                 }
             }
-            return transform;
+            return nearest;
         }
     }
 }
