@@ -41,27 +41,27 @@ namespace PrineRen {
             if (gunslot.CurObject != null && magslot.CurObject != null) {
                 if (gunslot.CurObject.gameObject.GetComponent<FVRFireArm>() != null && 
                     magslot.CurObject.gameObject.GetComponent<FVRFireArmMagazine>() != null) {
-                    FVRFireArm fA = gunslot.CurObject.gameObject.GetComponent<FVRFireArm>();
-                    FVRFireArmMagazine iA = magslot.CurObject.gameObject.GetComponent<FVRFireArmMagazine>();
+                    FVRFireArm firearm = gunslot.CurObject.gameObject.GetComponent<FVRFireArm>();
+                    FVRFireArmMagazine magazine = magslot.CurObject.gameObject.GetComponent<FVRFireArmMagazine>();
 
                     //start
-                    if (fA.UsesMagazines && fA.MagazineType == iA.MagazineType) {
+                    if (firearm.UsesMagazines && firearm.MagazineType == magazine.MagazineType) {
                         //go to mag side
-                        if (fA.Magazine == null || fA.Magazine.m_numRounds == 0) {
+                        if (firearm.Magazine == null || firearm.Magazine.m_numRounds == 0) {
                             //move to mag
-                            if (Vector3.Distance( Target.transform.position, iA.gameObject.transform.position ) > 0.05f && magclone == null) {
-                                Target.transform.position = Vector3.SmoothDamp(Target.transform.position, iA.gameObject.transform.position, ref vel, 1f);
-                                Target.transform.rotation = Quaternion.Slerp(Target.transform.rotation, iA.gameObject.transform.rotation, Time.time);
+                            if (Vector3.Distance( Target.transform.position, magazine.gameObject.transform.position ) > 0.05f && magclone == null) {
+                                Target.transform.position = Vector3.SmoothDamp(Target.transform.position, magazine.gameObject.transform.position, ref vel, 1f);
+                                Target.transform.rotation = Quaternion.Slerp(Target.transform.rotation, magazine.gameObject.transform.rotation, Time.time);
                             }
 
                             //spawn mag
-                            else if (Vector3.Distance( Target.transform.position, iA.gameObject.transform.position ) < 0.05f && magclone == null) {
+                            else if (Vector3.Distance( Target.transform.position, magazine.gameObject.transform.position ) < 0.05f && magclone == null) {
                                 if (!spawned) {
                                     // The copy is made from the magazine's ObjectWrapper prefab,
                                     // not from the slotted magazine itself; spawned blocks a
                                     // second copy until the reset below, even if magclone becomes
                                     // null again.
-                                    magclone = Object.Instantiate(iA.ObjectWrapper.GetGameObject(), HoldPoint.transform.position , HoldPoint.transform.rotation);
+                                    magclone = Object.Instantiate(magazine.ObjectWrapper.GetGameObject(), HoldPoint.transform.position , HoldPoint.transform.rotation);
                                     spawned = true;
                                 }
 
@@ -75,10 +75,10 @@ namespace PrineRen {
                                 magclone.transform.position = HoldPoint.transform.position;
                                 magclone.transform.eulerAngles = HoldPoint.transform.eulerAngles;
 
-                                Target.transform.position = Vector3.SmoothDamp(Target.transform.position, fA.gameObject.transform.position, ref vel, 1f);
-                                Target.transform.rotation = Quaternion.Slerp(Target.transform.rotation, fA.gameObject.transform.rotation, Time.time);
+                                Target.transform.position = Vector3.SmoothDamp(Target.transform.position, firearm.gameObject.transform.position, ref vel, 1f);
+                                Target.transform.rotation = Quaternion.Slerp(Target.transform.rotation, firearm.gameObject.transform.rotation, Time.time);
                             }
-                        }  else if (fA.Magazine != null && fA.Magazine.m_numRounds > 0) {
+                        }  else if (firearm.Magazine != null && firearm.Magazine.m_numRounds > 0) {
                             //rest after done
                             magclone = null;
                             spawned = false;
