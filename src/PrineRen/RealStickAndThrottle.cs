@@ -2,7 +2,7 @@
  * Turns grabbed hand positions into cockpit control angles. While the throttle or stick
  * interactive is held, the holding hand is reparented into throttlespace or stickspace. Its local
  * offset is then clamped and scaled into a rotation of the throttle or of the two stick axes. On
- * release, the hand goes back under the head object recorded at grab time, and the stick returns
+ * release, the hand goes back under the rig recorded at grab time, and the stick returns
  * to a 15-degree rest.
  */
 using UnityEngine;

@@ -2,7 +2,7 @@
  * Drives three joystick pivot objects from the position and yaw of the hand holding the stick
  * object. While the stick is held, the hand is reparented under stickspace so its local position
  * and angles are measured in stick space: yaw feeds joystickZ, local z feeds joystickX pitch and
- * local x feeds joystickY. On release the hand goes back under the holder's head and all three
+ * local x feeds joystickY. On release the hand goes back under the holder's rig and all three
  * pivots return to the middle of their ranges.
  */
 using FistVR;
