@@ -411,14 +411,12 @@ namespace PrineRen
                     {
                         sosigLinkCenterMass = s.Links[1];
                     }
+                    // Linecast against BlockingMask ignores triggers. Any hit means the view
+                    // is blocked and the candidate is skipped.
+                    if (angle < maxAngle && !Physics.Linecast(FireArm.transform.position, sosigLinkCenterMass.transform.position, BlockingMask, QueryTriggerInteraction.Ignore))
                     {
-                        // Linecast against BlockingMask ignores triggers. Any hit means the view
-                        // is blocked and the candidate is skipped.
-                        if (angle < maxAngle && !Physics.Linecast(FireArm.transform.position, sosigLinkCenterMass.transform.position, BlockingMask, QueryTriggerInteraction.Ignore))
-                        {
-                            result = sosigLinkCenterMass;
-                            maxAngle = angle;
-                        }
+                        result = sosigLinkCenterMass;
+                        maxAngle = angle;
                     }
                 }
 

@@ -80,14 +80,12 @@ namespace PrineRen
         {
             if (wearecrashing)
             {
-                {
-                    killplane.enabled = true;
-                    stick.enabled = true;
-                    throttle.enabled = true;
-                    jestershout.SetActive(true);
-                    towtrig.enabled = true;
-                    fuelingprobe.enabled = true;
-                }
+                killplane.enabled = true;
+                stick.enabled = true;
+                throttle.enabled = true;
+                jestershout.SetActive(true);
+                towtrig.enabled = true;
+                fuelingprobe.enabled = true;
                 if (!rbadded)
                 {
                     Rigidbody rb = canopy.AddComponent<Rigidbody>();

@@ -113,15 +113,13 @@ namespace PrineRen
                     if (CollectiveRot.transform.localEulerAngles.z > 20)
                         if (collectivespeed > 5)
                         {
+                            // isGenDowned latches one failure per episode until the
+                            // five-second reset clears it.
+                            if (isGenDowned == false)
                             {
-                                // isGenDowned latches one failure per episode until the
-                                // five-second reset clears it.
-                                if (isGenDowned == false)
-                                {
-                                    isGeneratorDown = true;
-                                    warnAudio.SetActive(true);
-                                    isGenDowned = true;
-                                }
+                                isGeneratorDown = true;
+                                warnAudio.SetActive(true);
+                                isGenDowned = true;
                             }
                         }
                 // An autopilot past 45° disarms both the failure trigger and the vortex state. An
